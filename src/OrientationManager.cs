@@ -30,7 +30,7 @@ public class OrientationManager : MonoBehaviour
 		}
 		else
 		{
-			if (Input.acceleration.x > 0.2f)
+			if (Input.acceleration.x < -0.2f)
 			{
 				if (++m_Frame >= m_FrameToUpdate)
 				{

@@ -69,7 +69,7 @@ namespace BriteLix
 	
 		int IComparable<Binary32>.CompareTo(Binary32 aOther)
 		{
-			return ((aOther == this) ? 0 : ((aOther < this) ? -1 : 1));
+			return ((aOther == this) ? 0 : ((aOther < this) ? 1 : -1));
 		}
 		
 		private static int ComparisonToleranceUlps
@@ -123,7 +123,7 @@ namespace BriteLix
 		public float Significand
 		{
 			get { return new Binary32(AsUInt32 & BIN32_BITMASK_SIGNIFICAND | 0x3F800000).AsFloat; }
-			set { AsUInt32 |= new Binary32(value).AsUInt32 & BIN32_BITMASK_SIGNIFICAND; }
+			set { AsUInt32 = (AsUInt32 & ~BIN32_BITMASK_SIGNIFICAND) | (new Binary32(value).AsUInt32 & BIN32_BITMASK_SIGNIFICAND); }
 		}
 	
 		public bool IsSubnormal
@@ -263,7 +263,7 @@ namespace BriteLix
 		  
 		int IComparable<Binary64>.CompareTo(Binary64 aOther)
 		{
-			return ((aOther == this) ? 0 : ((aOther < this) ? -1 : 1));
+			return ((aOther == this) ? 0 : ((aOther < this) ? 1 : -1));
 		}
 		
 		private static long ComparisonToleranceUlps
@@ -317,7 +317,7 @@ namespace BriteLix
 		public double Significand 
 		{
 			get { return new Binary64(AsUInt64 & BIN64_BITMASK_SIGNIFICAND | 0x3FF0000000000000).AsDouble; }
-			set { AsUInt64 |= new Binary64(value).AsUInt64 & BIN64_BITMASK_SIGNIFICAND; }
+			set { AsUInt64 = (AsUInt64 & ~BIN64_BITMASK_SIGNIFICAND) | (new Binary64(value).AsUInt64 & BIN64_BITMASK_SIGNIFICAND); }
 		}
 		  
 		public bool IsSubnormal 
