@@ -1,4 +1,5 @@
 // The 'show' command: what a player would see on the screen.
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -8,8 +9,49 @@ namespace Player
     {
         public static void Print(TextWriter output)
         {
+            PrintScene(output);
+            PrintUI(output);
+        }
+
+        // Where the game is.
+        public static void PrintScene(TextWriter output)
+        {
             output.WriteLine("scene: " + Application.loadedLevelName);
             output.WriteLine("orientation: " + Screen.orientation);
+        }
+
+        // The text of every active SpriteText and every active control, in hierarchy order.
+        public static void PrintUI(TextWriter output)
+        {
+            foreach (GameObject go in ActiveObjects())
+            {
+                SpriteText text = go.GetComponent<SpriteText>();
+                if (text != null) output.WriteLine("text: " + text.Text.Replace("\n", "\\n"));
+                UITextField field = go.GetComponent<UITextField>();
+                if (field != null) output.WriteLine("field: " + go.name + " = " + field.Text);
+                AutoSpriteControlBase control = go.GetComponent<AutoSpriteControlBase>();
+                if (control == null) continue;
+                UIRadioBtn radio = control as UIRadioBtn;
+                string line = radio != null ? "radio: " + go.name + (radio.Value ? " (on)" : "") : "button: " + go.name;
+                if (control.controlState == AutoSpriteControlBase.CONTROL_STATE.DISABLED) line += " (disabled)";
+                output.WriteLine(line);
+            }
+        }
+
+        // The active objects of the scene, each root followed by its children, depth first.
+        public static IEnumerable<GameObject> ActiveObjects()
+        {
+            List<GameObject> found = new List<GameObject>();
+            foreach (Transform t in Object.FindObjectsOfType<Transform>())
+                if (t.parent == null) Collect(t, found);
+            return found;
+        }
+
+        static void Collect(Transform t, List<GameObject> found)
+        {
+            if (!t.gameObject.activeInHierarchy) return;
+            found.Add(t.gameObject);
+            foreach (Transform child in t) Collect(child, found);
         }
     }
 }

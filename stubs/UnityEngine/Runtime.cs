@@ -24,6 +24,7 @@ namespace UnityEngine
 
     public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319, Mouse0 = 323 }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchScreenKeyboardType { Default, ASCIICapable }
 
     public struct Touch
     {
