@@ -9,14 +9,33 @@ namespace Player
         public static void Register()
         {
             Host.RegisterScene(Game.FirstScene, BuildBoot);
+            Menus.Register();
         }
 
-        // The first scene: the managers that live through every scene change.
+        // The first scene: the managers that live through every scene change, and the splash screen.
         static void BuildBoot()
         {
             GameObject managers = new GameObject("Managers");
+            GameObject camera = Build.Child(managers, "MainCamera");
+            camera.tag = "MainCamera";
+            Camera mainCamera = camera.AddComponent<Camera>();
+            AudioListener listener = camera.AddComponent<AudioListener>();
             managers.AddComponent<PersistenceManager>();
             managers.AddComponent<OrientationManager>();
+            managers.AddComponent<FabricManagerExt>().m_AudioListener = listener;
+            managers.AddComponent<NMAManager>();
+            managers.AddComponent<FlurryManager>();
+            managers.AddComponent<LoginManager>();
+            managers.AddComponent<UIManager>().m_ListCameraSettings.Add(new EZCameraSettings { camera = mainCamera, mask = mainCamera.cullingMask });
+            managers.AddComponent<OptionsManager>();
+            managers.AddComponent<LocalizationManager>();
+            managers.AddComponent<ApplicationManager>();
+            managers.AddComponent<TransitionManager>();
+            managers.AddComponent<PopupManager>();
+
+            SplashScreenGaldavo splash = Build.Screen<SplashScreenGaldavo>("SplashScreen");
+            splash.m_NextScreen = ApplicationConfig.SCREEN.MainMenuScreen;
+            Build.Text(splash.gameObject, "Content/Logo", "Galdavo");
         }
     }
 }

@@ -18,6 +18,10 @@ namespace Player
         {
             output.WriteLine("scene: " + Application.loadedLevelName);
             output.WriteLine("orientation: " + Screen.orientation);
+            if (ApplicationManager.Instance == null) return;
+            AbstractScreen screen = ApplicationManager.Instance.CurrentScreen;
+            output.WriteLine("screen: " + (screen != null ? screen.GetType().Name : "none"));
+            foreach (BasePopup popup in PopupManager.Instance.m_ListPopup) output.WriteLine("popup: " + popup.m_PopupType);
         }
 
         // The text of every active SpriteText and every active control, in hierarchy order.

@@ -1,6 +1,7 @@
 // Each test starts from an empty engine: no objects, time at zero, its own save folder.
 using System;
 using System.IO;
+using Player;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +25,21 @@ namespace Tests
         protected static void Frames(int count, float dt = 1f / 30f)
         {
             for (int i = 0; i < count; i++) Host.Step(dt);
+        }
+
+        /// <summary>Starts the game at its first scene, as the player does.</summary>
+        protected void Boot()
+        {
+            Game.Boot();
+        }
+
+        /// <summary>Plays script lines through the player; returns what they printed.</summary>
+        protected string Play(params string[] lines)
+        {
+            StringWriter output = new StringWriter();
+            ScriptRunner runner = new ScriptRunner(output);
+            foreach (string line in lines) runner.Execute(line);
+            return output.ToString();
         }
 
         public void Dispose()

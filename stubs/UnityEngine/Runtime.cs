@@ -186,3 +186,13 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 }
+
+namespace UnityEngine
+{
+    // The immediate-mode GUI's focus; nothing is drawn.
+    public static class GUIUtility
+    {
+        public static int keyboardControl { get; set; }
+        public static int hotControl { get; set; }
+    }
+}
