@@ -58,8 +58,12 @@ public class ApplicationConfig
 		Popup
 	}
 
+	// The light of a scene; DynamicLightmapShaman stores its lightmaps per scene under these values (as ints).
 	public enum LIGHTMAP_AMBIANCE
 	{
+		Day,
+		Sunset,
+		Night
 	}
 	#endregion
 
