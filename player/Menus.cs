@@ -22,6 +22,9 @@ namespace Player
             GameObject root = screen.gameObject;
             Build.Button(root, "Content/Credits", screen, "OnClick_Credits");
             screen.m_CreditsText = Build.Text(root, "Content/Credits/Text");
+            Build.Button(root, "Content/SportsCenter", screen, "OnClick_SportsCenter");
+            screen.m_SportsCenterText = Build.Text(root, "Content/SportsCenter/Text");
+            Profile.BottomBar(root);
             return root;
         }
 

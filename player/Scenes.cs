@@ -10,6 +10,7 @@ namespace Player
         {
             Host.RegisterScene(Game.FirstScene, BuildBoot);
             Menus.Register();
+            Profile.Register();
         }
 
         // The first scene: the managers that live through every scene change, and the splash screen.
@@ -32,9 +33,14 @@ namespace Player
             managers.AddComponent<ApplicationManager>();
             managers.AddComponent<TransitionManager>();
             managers.AddComponent<PopupManager>();
+            PlayerManager players = Profile.AddToBoot(managers);
+            Divisions.AddToBoot(managers);
 
+            // After the splash: the daily reward, or the main menu.
             SplashScreenGaldavo splash = Build.Screen<SplashScreenGaldavo>("SplashScreen");
-            splash.m_NextScreen = ApplicationConfig.SCREEN.MainMenuScreen;
+            splash.m_WhenDone = SplashScreen.NextActionType.ExecuteNextAction;
+            splash.m_ObjectToInvoke = players;
+            splash.m_MethodToInvoke = "ShowFirstScreen";
             Build.Text(splash.gameObject, "Content/Logo", "Galdavo");
         }
     }

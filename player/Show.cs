@@ -1,6 +1,7 @@
 // The 'show' command: what a player would see on the screen.
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 namespace Player
@@ -30,7 +31,7 @@ namespace Player
             foreach (GameObject go in ActiveObjects())
             {
                 SpriteText text = go.GetComponent<SpriteText>();
-                if (text != null) output.WriteLine("text: " + text.Text.Replace("\n", "\\n"));
+                if (text != null) output.WriteLine("text: " + Regex.Replace(text.Text, @"\[#[0-9A-Fa-f]*\]", "").Replace("\n", "\\n"));
                 UITextField field = go.GetComponent<UITextField>();
                 if (field != null) output.WriteLine("field: " + go.name + " = " + field.Text);
                 AutoSpriteControlBase control = go.GetComponent<AutoSpriteControlBase>();

@@ -106,6 +106,7 @@ public class ApplicationManager : MonoBehaviour
 		Debug.Log("Screen: " + i_Screen);
 		m_CurrentScreen = ((GameObject)Instantiate(prefab)).GetComponent<AbstractScreen>();
 		m_CurrentScreenId = i_Screen;
+		Messenger.Broadcast(BottomBar.UPDATE_BOTTOMBAR);
 	}
 
 	// The screen this manager loaded, or else the one the scene holds (the splash screen, a level's HUD).

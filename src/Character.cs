@@ -1066,10 +1066,10 @@ public class Character
         if (bGrade)
         {
             RankUpPopup.RankUpNotifData notifData = new RankUpPopup.RankUpNotifData(
-                i_AthleteName: m_Name,
-                i_AthleteVisual: m_Visual,
-                i_PreviousClass: previousergClass,
-                i_NewClass: m_RankClass);
+                i_Name: m_Name,
+                i_Visual: m_Visual,
+                i_From: previousergClass,
+                i_To: m_RankClass);
 
             PlayerManager.Instance.NotifyRankup(notifData);
 

@@ -38,7 +38,7 @@ public class DailyRewardsScreen : UIScreen
 		m_TextDay[3].Text = lm.GetString("id_DRS_Day4");
 		m_TextDay[4].Text = lm.GetString("id_DRS_Day5");
 		sbyte consecutivePlay = PlayerManager.Instance.ConsecutivePlay;		
-		m_TextCollect[0].Text = lm.GetString("id_DRS_Collected");
+		m_TextCollect[0].Text = (consecutivePlay > 0) ? lm.GetString("id_DRS_Collected") : lm.GetString("id_DRS_ToCollect");
 		m_TextCollect[1].Text = (consecutivePlay > 1) ? lm.GetString("id_DRS_Collected") : lm.GetString("id_DRS_ToCollect");
 		m_TextCollect[2].Text = (consecutivePlay > 2) ? lm.GetString("id_DRS_Collected") : lm.GetString("id_DRS_ToCollect");
 		m_TextCollect[3].Text = (consecutivePlay > 3) ? lm.GetString("id_DRS_Collected") : lm.GetString("id_DRS_ToCollect");

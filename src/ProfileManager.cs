@@ -31,6 +31,15 @@ public class ProfileManager : MonoBehaviour
 		m_Instance = this;
 	}
 
+	// The game is left: keep the profile.
+	void OnApplicationPause(bool i_Pause)
+	{
+		if (i_Pause)
+		{
+			SaveAllFiles();
+		}
+	}
+
 	public static string GetFilePath(GlobalFiles i_File)
 	{
 		return Path.Combine(Application.persistentDataPath, i_File + ".sav");

@@ -8,12 +8,12 @@ namespace Tests
         void ToMainMenu()
         {
             Boot();
-            Play("wait 7");
+            Play("wait 6", "click Day1", "wait 0.5", "click Button", "wait 1");
             Assert.IsType<MainMenuScreen>(ApplicationManager.Instance.CurrentScreen);
         }
 
         [Fact]
-        public void TheGameStartsOnTheSplashAndFadesToTheMainMenu()
+        public void TheGameStartsOnTheSplashAndFadesToTheFirstScreen()
         {
             Boot();
             Assert.Contains("screen: SplashScreenGaldavo", Play("wait 1", "show"));
@@ -22,6 +22,10 @@ namespace Tests
             Assert.NotNull(GameObject.Find("FadeTransition(Clone)"));
             Assert.IsType<SplashScreenGaldavo>(ApplicationManager.Instance.CurrentScreen);
             string shown = Play("wait 2", "show");
+            Assert.Contains("screen: DailyRewardsScreen", shown);
+            Assert.Contains("text: Next reward in", shown);
+            Assert.DoesNotContain("MISSING LANG", shown);
+            shown = Play("click Day1", "wait 0.5", "click Button", "wait 1", "show");
             Assert.Contains("screen: MainMenuScreen", shown);
             Assert.Contains("text: Credits", shown);
             Assert.DoesNotContain("MISSING LANG", shown);
@@ -108,7 +112,9 @@ namespace Tests
             manager.LoadPreviousScreen();
             Assert.IsType<MainMenuScreen>(manager.CurrentScreen);
             manager.LoadPreviousScreen();
-            Assert.IsType<MainMenuScreen>(manager.CurrentScreen);
+            Assert.IsType<DailyRewardsScreen>(manager.CurrentScreen);
+            manager.LoadPreviousScreen();
+            Assert.IsType<DailyRewardsScreen>(manager.CurrentScreen);
 
             manager.LoadScreen(ApplicationConfig.SCREEN.CreditScreen);
             manager.ScreenPathResetScreen = ApplicationConfig.SCREEN.CreditScreen;

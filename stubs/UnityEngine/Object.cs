@@ -93,7 +93,7 @@ namespace UnityEngine
         public bool activeSelf { get { return m_ActiveSelf; } }
         public bool activeInHierarchy
         {
-            get { return m_ActiveSelf && !m_Destroyed && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy); }
+            get { return m_ActiveSelf && !m_Destroyed && !m_IsAsset && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy); }
         }
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
         public bool isStatic { get; set; }
