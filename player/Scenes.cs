@@ -32,6 +32,7 @@ namespace Player
             managers.AddComponent<ApplicationManager>();
             managers.AddComponent<TransitionManager>();
             managers.AddComponent<PopupManager>();
+            Online.AddToBoot(managers);
 
             SplashScreenGaldavo splash = Build.Screen<SplashScreenGaldavo>("SplashScreen");
             splash.m_NextScreen = ApplicationConfig.SCREEN.MainMenuScreen;
