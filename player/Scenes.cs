@@ -35,6 +35,7 @@ namespace Player
             managers.AddComponent<PopupManager>();
             PlayerManager players = Profile.AddToBoot(managers);
             Divisions.AddToBoot(managers);
+            Online.AddToBoot(managers);
 
             // After the splash: the daily reward, or the main menu.
             SplashScreenGaldavo splash = Build.Screen<SplashScreenGaldavo>("SplashScreen");
