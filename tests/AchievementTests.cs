@@ -130,8 +130,7 @@ namespace Tests
         public void ALeaderboardScoreReachesGooglePlayAndComesBackInAFetch()
         {
             Start();
-            // As GameplayManager.ReportScore submits it.
-            Assert.True(GooglePlayGameServicesManager.SubmitLeaderboardScore(MatchWins, 7, null, null));
+            GameplayManager.Instance.ReportScore(7, GameplayManager.Leaderboard.matchwins);
             GooglePlayGameServicesManager.SubmitLeaderboardScore(MatchWins, 9, null, null);
             GooglePlayGameServicesManager.SubmitLeaderboardScore("com.elrira.onebuttonsports.pointswon", 120, null, null);
             Assert.Contains("GooglePlayServices: SubmitScore " + MatchWins + " 7", Log.ToString());
