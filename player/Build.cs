@@ -8,6 +8,7 @@ namespace Player
         public static GameObject Child(GameObject parent, string path)
         {
             GameObject current = parent;
+            if (path.Length == 0) return current;
             foreach (string name in path.Split('/'))
             {
                 Transform found = current.transform.Find(name);

@@ -20,7 +20,15 @@ namespace Player
             else control.Release();
         }
 
-        public static void Drag(string name, string target, TextWriter output) { Missing(name, output); }
+        public static void Drag(string name, string target, TextWriter output)
+        {
+            AutoSpriteControlBase control = Find<AutoSpriteControlBase>(name, output);
+            if (control == null) return;
+            GameObject drop = null;
+            foreach (GameObject go in Show.ActiveObjects()) if (go.name == target) { drop = go; break; }
+            if (drop == null) output.WriteLine("no active object named " + target);
+            control.DragAndDrop(drop);
+        }
 
         public static void Type(string name, string text, TextWriter output)
         {

@@ -25,7 +25,26 @@ public class UITextField : MonoBehaviour
 
 // What the clickable controls share: the method named in the inspector runs on its input event, as EZ GUI
 // runs it on touch. The host calls Press, Release or Click; a disabled control does nothing.
-public abstract class AutoSpriteControlBase : MonoBehaviour
+// EZ GUI's drag and drop: a control's delegate hears when a drag begins and when the control is dropped.
+public enum EZDragDropEvent { Begin, Dropped, Cancelled }
+
+public interface IUIObject
+{
+    GameObject gameObject { get; }
+    Transform transform { get; }
+    GameObject DropTarget { get; }
+    bool DropHandled { set; }
+}
+
+public struct EZDragDropParams
+{
+    public EZDragDropEvent evt;
+    public IUIObject dragObj;
+}
+
+public delegate void EZDragDropDelegate(EZDragDropParams parms);
+
+public abstract class AutoSpriteControlBase : MonoBehaviour, IUIObject
 {
     public enum CONTROL_STATE { NORMAL, OVER, ACTIVE, DISABLED }
     public enum INPUT_EVENT { PRESS, RELEASE, TAP }
@@ -58,6 +77,33 @@ public abstract class AutoSpriteControlBase : MonoBehaviour
     {
         Press();
         Release();
+    }
+
+    EZDragDropDelegate m_DragDropDelegate;
+    bool m_DropHandled;
+    public GameObject DropTarget { get; private set; }
+    public bool DropHandled { set { m_DropHandled = value; } }
+    public void SetDragDropDelegate(EZDragDropDelegate del) { m_DragDropDelegate = del; }
+
+    // Drags the control over the target (an object with a collider, or none) and drops it there; a drop that no
+    // delegate handles puts the control back where the drag began.
+    public void DragAndDrop(GameObject i_Target)
+    {
+        if (controlState == CONTROL_STATE.DISABLED) return;
+        Vector3 start = transform.position;
+        m_DropHandled = false;
+        DropTarget = null;
+        SendDragDrop(EZDragDropEvent.Begin);
+        DropTarget = (i_Target != null && i_Target.GetComponent<Collider>() != null) ? i_Target : null;
+        if (i_Target != null) transform.position = i_Target.transform.position;
+        SendDragDrop(EZDragDropEvent.Dropped);
+        if (!m_DropHandled) transform.position = start;
+        DropTarget = null;
+    }
+
+    void SendDragDrop(EZDragDropEvent i_Event)
+    {
+        if (m_DragDropDelegate != null) m_DragDropDelegate(new EZDragDropParams { evt = i_Event, dragObj = this });
     }
 
     protected virtual void OnInput(INPUT_EVENT i_Event)
