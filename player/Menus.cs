@@ -20,10 +20,14 @@ namespace Player
         {
             MainMenuScreen screen = Build.Screen<MainMenuScreen>("MainMenuScreen");
             GameObject root = screen.gameObject;
+            Build.Button(root, "Content/Play", screen, "OnClick_Play");
+            screen.m_PlayText = Build.Text(root, "Content/Play/Text");
             Build.Button(root, "Content/Credits", screen, "OnClick_Credits");
             screen.m_CreditsText = Build.Text(root, "Content/Credits/Text");
             Build.Button(root, "Content/SportsCenter", screen, "OnClick_SportsCenter");
             screen.m_SportsCenterText = Build.Text(root, "Content/SportsCenter/Text");
+            Build.Button(root, "Content/Shop", screen, "OnClick_Shop");
+            screen.m_ShopText = Build.Text(root, "Content/Shop/Text");
             Profile.BottomBar(root);
             return root;
         }

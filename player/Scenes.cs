@@ -11,6 +11,7 @@ namespace Player
             Host.RegisterScene(Game.FirstScene, BuildBoot);
             Menus.Register();
             Profile.Register();
+            Play.Register();
         }
 
         // The first scene: the managers that live through every scene change, and the splash screen.
@@ -26,6 +27,7 @@ namespace Player
             managers.AddComponent<FabricManagerExt>().m_AudioListener = listener;
             managers.AddComponent<NMAManager>();
             managers.AddComponent<FlurryManager>();
+            managers.AddComponent<PurchaseManager>();
             managers.AddComponent<LoginManager>();
             managers.AddComponent<UIManager>().m_ListCameraSettings.Add(new EZCameraSettings { camera = mainCamera, mask = mainCamera.cullingMask });
             managers.AddComponent<OptionsManager>();

@@ -7,12 +7,18 @@ public class ShoppingScreen : UIScreen
 	public static SportsCenterScreen.Panel m_InitPanel = SportsCenterScreen.Panel.Perks;
 
 	public GameObject[] m_Panels;			// indexed by SportsCenterScreen.Panel
+	public ShopPanel[] m_PerkPanels;		// one a perk, in the order of PlayerManager.Perks after none (the coin packs' panels hold their sku)
 
 	protected override void Awake()
 	{
 		base.Awake();
 		m_AndroidCallback += OnClick_Back;
 		ShowPanel(((int)m_InitPanel).ToString());
+		for (int i = 0; i < m_PerkPanels.Length; i++)
+		{
+			PlayerManager.Perks perk = (PlayerManager.Perks)(i + 1);
+			m_PerkPanels[i].SetupPerk(perk, PlayerManager.Instance.m_PerkData[(int)perk].m_Cost);
+		}
 	}
 
 	protected override void OnDestroy()
