@@ -12,6 +12,7 @@ namespace Player
             Menus.Register();
             Profile.Register();
             Multi.Register();
+            Play.Register();
         }
 
         // The first scene: the managers that live through every scene change, and the splash screen.
@@ -27,6 +28,7 @@ namespace Player
             managers.AddComponent<FabricManagerExt>().m_AudioListener = listener;
             managers.AddComponent<NMAManager>();
             managers.AddComponent<FlurryManager>();
+            managers.AddComponent<PurchaseManager>();
             managers.AddComponent<LoginManager>();
             managers.AddComponent<UIManager>().m_ListCameraSettings.Add(new EZCameraSettings { camera = mainCamera, mask = mainCamera.cullingMask });
             managers.AddComponent<OptionsManager>();
