@@ -11,20 +11,16 @@ namespace Tests
             Play("wait 6", "click Day1", "wait 0.5", "click Button", "wait 1");
         }
 
-        void ChooseTwoAthletes(GameplayManager.Game game)
+        void ChooseTwoAthletes(string sport)
         {
-            GameplayManager.Instance.SelectedGame = game;
-            GameplayManager.Instance.Mode = GameplayManager.GameplayMode.MultiPlayer;
-            PopupManager.Instance.ShowGenericPopup(ApplicationConfig.POPUP.AthleteSelectionPopup,
-                new PopupManager.SetInfoAthleteSelectionPopup(true, () => ApplicationManager.Instance.LoadScreen(ApplicationConfig.SCREEN.SelectRaceScreen), null));
-            Play("wait 0.5", "click Athlete2", "click Athlete2", "click Athlete5", "wait 1");
+            Play("click Play", "wait 1", "click " + sport + "Multi", "wait 0.5", "click Athlete2", "click Athlete2", "click Athlete5", "wait 1");
         }
 
         [Fact]
         public void TwoAthletesAreChosenThenTheCurrentCardLeadsToTheCorners()
         {
             ToMainMenu();
-            ChooseTwoAthletes(GameplayManager.Game.JetSki);
+            ChooseTwoAthletes("JetSki");
             Assert.Same(PlayerManager.Instance.GetCharacter(Character.CharacterVisual.Boy3), GameplayManager.Instance.P1Character);
             Assert.Same(PlayerManager.Instance.GetCharacter(Character.CharacterVisual.Girl2), GameplayManager.Instance.P2Character);
             string shown = Play("show");
@@ -42,7 +38,7 @@ namespace Tests
         public void MarkersGoOnFreeCornersOnlyAndADragFreesItsCorner()
         {
             ToMainMenu();
-            ChooseTwoAthletes(GameplayManager.Game.Tennis);
+            ChooseTwoAthletes("Tennis");
             Play("click Card0", "wait 1");
             GameplayManager game = GameplayManager.Instance;
             Assert.Equal(HUDGenericGame.Corner.LowerRight, game.P1Corner);
