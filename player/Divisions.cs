@@ -22,6 +22,7 @@ namespace Player
                     match.Tennis.m_WinCoins = 100 + 50 * d;
                     match.Tennis.m_OpponentAceChance = 5f + 10f * level;
                     match.Tennis.m_OpponentMaxShot = 4 + (int)(10 * level);
+                    match.Jetsky.m_WinCoins = 100 + 50 * d;
                     match.Jetsky.m_Scene = ApplicationConfig.SCENE_TO_LOAD.Level_OneButtonRacing;
                     match.Jetsky.OpponentSetting = new[] { Opponent(d + m + 1, level), Opponent(d + m + 2, level * 0.9f), Opponent(d + m + 3, level * 0.8f) };
                     division.m_Matchs[m] = match;
