@@ -13,6 +13,7 @@ namespace Player
             Profile.Register();
             Multi.Register();
             Play.Register();
+            Results.Register();
         }
 
         // The first scene: the managers that live through every scene change, and the splash screen.
