@@ -87,7 +87,7 @@ public class HUDGenericGame : HUDGameScreen
             if (GameplayManager.Instance.SelectedGame == GameplayManager.Game.JetSki)
             {
                 OnButtonRelease("1");
-                OnButtonRelease("2");
+                OnButtonRelease("3");
             }
         }
         else
