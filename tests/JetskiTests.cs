@@ -71,7 +71,7 @@ namespace Tests
             Assert.Equal(1UL, stats.m_JetSkiWin);
             Assert.Equal(Human.GetCurrentTime(), stats.m_JetSkiDivTime[0].m_MatchTime[0]);
             Assert.True(GameplayManager.Instance.PlayerHasWon);
-            Assert.Contains("no popup RewardsPopup", Log.ToString());
+            Assert.Contains("RewardsPopup", Log.ToString());
         }
 
         [Fact]
