@@ -14,6 +14,7 @@ namespace Player
             Multi.Register();
             Play.Register();
             Results.Register();
+            Racing.Register();
         }
 
         // The first scene: the managers that live through every scene change, and the splash screen.
