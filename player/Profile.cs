@@ -80,7 +80,7 @@ namespace Player
         static GameObject AthleteModelPrefab()
         {
             GameObject model = new GameObject("Athlete");
-            model.AddComponent<Animation>();
+            Tennis.AddClips(model.AddComponent<Animation>());
             return model;
         }
 

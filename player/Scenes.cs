@@ -11,6 +11,7 @@ namespace Player
             Host.RegisterScene(Game.FirstScene, BuildBoot);
             Menus.Register();
             Profile.Register();
+            Tennis.Register();
         }
 
         // The first scene: the managers that live through every scene change, and the splash screen.

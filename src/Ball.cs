@@ -314,7 +314,7 @@ public class Ball : MonoBehaviour
                 break;
         }
 
-        m_FxHitAnimations.transform.position = transform.position;
+        m_FxTrailAnimations.transform.position = transform.position;
         m_FxTrailAnimations.Play(lAnim);  
     }
 

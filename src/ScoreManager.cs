@@ -82,7 +82,7 @@ public class ScoreManager : MonoBehaviour
     {
         WinType iWin = WinType.WinType_Point;
  
-        if (DivisionManager.Instance.SelectedMatch.Tennis.m_Scene != default(TennisMatch.en_Scene))
+        if (DivisionManager.Instance.SelectedMatch.Tennis.m_Scene != default(ApplicationConfig.SCENE_TO_LOAD))
         {
             FabricManagerExt.Instance.PlaySFX_2D(FabricManagerExt.SoundEvent.ten_crowd_reaction_bad);
             FabricManagerExt.Instance.PlaySFX_2D(FabricManagerExt.SoundEvent.ten_crowd_reaction_good);

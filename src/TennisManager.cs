@@ -472,7 +472,7 @@ public class TennisManager : MonoBehaviour
     // Use this for initialization
     private void Start()
     {
-        if (DivisionManager.Instance.SelectedMatch.Tennis.m_Scene != DivisionBook.Tennis.eScene.Ocean)
+        if (DivisionManager.Instance.SelectedMatch.Tennis.m_Scene != ApplicationConfig.SCENE_TO_LOAD.Level_OneButtonTennis)
         {
             m_AudioManager.PlaySFX_2D(FabricManagerExt.SoundEvent.ten_crowd);
         }
@@ -682,7 +682,7 @@ public class TennisManager : MonoBehaviour
 
     private void PlayStigner()
     {
-        if (DivisionManager.Instance.SelectedMatch.Tennis.m_Scene == DivisionBook.Tennis.eScene.Ocean)
+        if (DivisionManager.Instance.SelectedMatch.Tennis.m_Scene == ApplicationConfig.SCENE_TO_LOAD.Level_OneButtonTennis)
         {
             m_AudioManager.PlaySFX_2D(FabricManagerExt.SoundEvent.ambiance_ocean);
         }
@@ -797,6 +797,7 @@ public class TennisManager : MonoBehaviour
 
             // Change serve side
             mMustServeRight = true;
+            mNumberOfFaults = 0;
             
             // Reset elements
             SetGoodPlayerAtServe();
@@ -948,6 +949,7 @@ public class TennisManager : MonoBehaviour
     {
         // Init score
         ScoreManager.Instance.StartNewGame();
+        GameplayManager.Instance.ClearResultScreenCharacter();
 
         // Go to basic step
         InitMatch();

@@ -1,0 +1,317 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class TennisTests : HostTest
+    {
+        static TennisManager Manager { get { return TennisManager.Instance; } }
+        static ScoreManager Score { get { return ScoreManager.Instance; } }
+        static HumanTennisPlayer Human { get { return (HumanTennisPlayer)Manager.mPlayer1; } }
+        static Transform Ball { get { return Manager.mBallRef.transform; } }
+        static UIButton Button { get { return Manager.m_HUD.m_Button1; } }
+        bool m_Pressed;
+
+        // Division 1, match 1, as the perk popup's play button starts it.
+        void StartMatch(bool i_TutorialDone = true)
+        {
+            Boot();
+            Play("wait 6");
+            if (i_TutorialDone) ProgressionManager.Instance.SetTutorialDone(ProgressionManager.eTutorial.knTennis);
+            GameplayManager game = GameplayManager.Instance;
+            game.SelectedGame = GameplayManager.Game.Tennis;
+            game.P1Character = PlayerManager.Instance.GetCharacter(Character.CharacterVisual.Boy);
+            DivisionManager.Instance.SelectDivision(0);
+            DivisionManager.Instance.SelectMatch(0);
+            game.SetCharacter(GameplayManager.Player.Player2, DivisionManager.Instance.SelectedMatch.Tennis.OpponentSetting.m_OpponentsVisual);
+            game.LoadSelectedLevel();
+            Frames(1);
+        }
+
+        // The scripted button, one frame: a tap at the top of the toss; held while the ball comes, released in the
+        // hit range when the perk arrow points into the court, else once the ball is level.
+        void ButtonFrame()
+        {
+            float inFront = Ball.position.z - Human.transform.position.z;
+            if (Human.GetState == TennisPlayer.STATE.THROWING && Ball.rigidbody.velocity.y <= 0f)
+            {
+                Button.Press();
+                Button.Release();
+            }
+            else if (!m_Pressed && Human.AllowedToCharge)
+            {
+                Button.Press();
+                m_Pressed = true;
+            }
+            else if (m_Pressed && Ball.position.z < 0f && inFront < (Mathf.Abs(Human.PerkArrowTarget.x) < 3f ? 2.5f : 0f))
+            {
+                Button.Release();
+                m_Pressed = false;
+            }
+            Frames(1);
+        }
+
+        void PlayUntil(System.Func<bool> i_Done, int i_MaxFrames = 3000)
+        {
+            for (int i = 0; i < i_MaxFrames && !i_Done(); i++) ButtonFrame();
+        }
+
+        void ServeWithTheButton()
+        {
+            PlayUntil(() => Human.GetState == TennisPlayer.STATE.THROWING && Ball.rigidbody.velocity.y < 0f);
+            Button.Press();
+            Button.Release();
+        }
+
+        // A serve aimed beyond the baseline.
+        void ServeOut()
+        {
+            MoveSpot("ServeTargetSpotHumanMin", 14f);
+            MoveSpot("ServeTargetSpotHumanMax", 15f);
+            ServeWithTheButton();
+        }
+
+        static void MoveSpot(string i_Name, float i_Z)
+        {
+            Transform spot = GameObject.Find(i_Name).transform;
+            spot.position = new Vector3(spot.position.x, 0f, i_Z);
+        }
+
+        [Fact]
+        public void AMatchPlayedWithTheButtonEndsWithAWinnerAndItsResults()
+        {
+            StartMatch();
+            PlayUntil(() => GameplayManager.Instance.GameIsEnded, 20000);
+
+            Assert.True(GameplayManager.Instance.PlayerHasWon);
+            Assert.Equal(new[] { 2, 0 }, new[] { Score.GetScore_Game(1), Score.GetScore_Game(2) });
+            var results = GameplayManager.Instance.ResultScreenInfoList;
+            Assert.Equal(new[] { Character.CharacterVisual.Boy, Character.CharacterVisual.OppBoy1 }, results.Select(r => r.m_Visual));
+            Assert.Equal(new[] { 2, 0 }, results.Select(r => r.m_TennisGames));
+            Assert.Equal(Score.TeamTotalPoints(1), results[0].m_TennisSetPts);
+            Assert.Contains("RewardsPopup", Log.ToString());
+            Assert.Equal(TennisPlayer.STATE.WIN_LOSE, Human.GetState);
+            string shown = Play("show");
+            Assert.Contains("text: Game, set and match Alex", shown);
+            Assert.Contains("text: Games 2 - 0", shown);
+            Assert.Contains("button: Pause (disabled)", shown);
+        }
+
+        [Fact]
+        public void AServeOutIsAFaultAndASecondOneADoubleFault()
+        {
+            StartMatch();
+            ServeOut();
+            Frames(60);
+            Assert.False(Manager.IsGameInPlay());
+            Assert.Equal(0, Score.GetScore_Point(2));
+
+            Frames(60);
+            Assert.Equal(TennisPlayer.STATE.THROWING, Human.GetState);
+            ServeOut();
+            Frames(60);
+            Assert.Equal(15, Score.GetScore_Point(2));
+            Assert.Contains("text: 0 - 15", Play("show"));
+            Assert.Equal(0, Host.ErrorCount);
+        }
+
+        [Fact]
+        public void AFaultOnAGamesLastPointIsForgottenInTheNextGame()
+        {
+            StartMatch();
+            Score.GainPoint(1);
+            Score.GainPoint(1);
+            Score.GainPoint(1);
+            ServeOut();
+            Frames(60);
+            Score.GainPoint(1);
+
+            // The opponent serves the next game, out
+            MoveSpot("ServeTargetSpot", 20f);
+            Frames(250);
+            Assert.Equal(2, Manager.ServingTeam);
+            Assert.False(Manager.IsGameInPlay());
+            Assert.Equal(new[] { 1, 0 }, new[] { Score.GetScore_Game(1), Score.GetScore_Game(2) });
+            Assert.Equal(0, Score.GetScore_Point(1));
+        }
+
+        [Fact]
+        public void ARallyIsWonByADoubleBounceAndAnotherLostOut()
+        {
+            StartMatch();
+            PlayUntil(() => Manager.mPlayer2.HitBallCount == 1);
+            Manager.mPlayer2.m_Reach = 0f;
+            PlayUntil(() => !Manager.IsGameInPlay());
+            Assert.Equal(15, Score.GetScore_Point(1));
+            Assert.DoesNotContain("ball_out", Log.ToString());
+
+            // Shots now go 80 degrees wide when hit at the front of the range
+            Manager.mPlayer2.m_Reach = 2.5f;
+            Manager.m_PlayerGameSkills.minAngleToHitTheBall = Manager.m_PlayerGameSkills.maxAngleToHitTheBall = 80f;
+            PlayUntil(() => Manager.IsGameInPlay());
+            PlayUntil(() => Human.AllowedToCharge);
+            Button.Press();
+            PlayUntil(() => Ball.position.z < 0f && Ball.position.z - Human.transform.position.z < 3f);
+            Button.Release();
+            PlayUntil(() => !Manager.IsGameInPlay());
+            Assert.Equal(15, Score.GetScore_Point(2));
+            Assert.Contains("ball_out", Log.ToString());
+            Assert.Contains("text: Out!", Play("show"));
+            Assert.Equal(0, Host.ErrorCount);
+        }
+
+        [Fact]
+        public void ARestartAfterTheMatchStartsANewOneAndPauseAsksForThePausePopup()
+        {
+            StartMatch();
+            for (int i = 0; i < 7; i++) Score.GainPoint(2);
+            ServeOut();
+            Frames(120);
+            ServeOut();
+            Frames(250);
+            Assert.True(GameplayManager.Instance.GameIsEnded);
+            Assert.False(GameplayManager.Instance.PlayerHasWon);
+            Assert.Equal(2, GameplayManager.Instance.ResultScreenInfoList.Count);
+            Assert.Contains("ResultTennisScreen", Log.ToString());
+
+            GameplayManager.Instance.m_Restart();
+            Assert.Empty(GameplayManager.Instance.ResultScreenInfoList);
+            Assert.False(GameplayManager.Instance.GameIsEnded);
+            Assert.Equal(0, Score.GetNumberOfGames());
+            PlayUntil(() => Human.GetState == TennisPlayer.STATE.THROWING && Ball.rigidbody.velocity.y < 0f);
+            Manager.SendMsg(string.Empty, HumanTennisPlayer.PRESS, "0");
+            Frames(10);
+            Assert.Equal(global::Ball.STATE.SERVED, Manager.mBallRef.CurrentState);
+
+            Manager.m_HUD.OnPauseClick();
+            Assert.Contains("PausePopup", Log.ToString());
+            GameplayManager.Instance.m_OnQuit();
+            Assert.Equal(FabricManagerExt.Group.UI_GROUP, FabricManagerExt.Instance.LoadedBank);
+            Assert.Null(Human.transform.Find("Boy"));
+        }
+
+        [Fact]
+        public void PointsGoThroughDeuceAndAdvantageAndTheHudCallsThemFromTheServer()
+        {
+            StartMatch();
+            int[] winners = { 1, 1, 1, 2, 2, 2 };
+            foreach (int team in winners) Score.GainPoint(team);
+            Assert.Equal("Deuce", Manager.m_HUD.m_ScoreText.Text);
+            Score.GainPoint(2);
+            Assert.True(Score.GetScore_Adv(2));
+            Assert.Equal("40 - AD", Manager.m_HUD.m_ScoreText.Text);
+            Score.GainPoint(1);
+            Assert.False(Score.GetScore_Adv(1) || Score.GetScore_Adv(2));
+            Score.GainPoint(1);
+            Score.GainPoint(1);
+            Assert.Equal(new[] { 1, 0, 0, 0 }, new[] { Score.GetScore_Game(1), Score.GetScore_Game(2), Score.GetScore_Point(1), Score.GetScore_Point(2) });
+            Assert.Equal("Game Alex", Manager.m_HUD.m_ResultText.Text);
+            Assert.False(Score.HasPerfectGame(1));
+        }
+
+        [Fact]
+        public void TwoGamesWinTheMatchAndAllItsPointsMakeAPerfectGame()
+        {
+            StartMatch();
+            for (int i = 0; i < 7; i++) Score.GainPoint(1);
+            Assert.False(Manager.mGameIsOver);
+            Score.GainPoint(1);
+            Assert.True(Manager.mGameIsOver);
+            Assert.Equal(1, Score.GetScore_Set(1));
+            Assert.True(Score.HasPerfectGame(1));
+            Assert.False(Score.HasPerfectGame(2));
+            Assert.Equal("Game, set and match Alex", Manager.m_HUD.m_ResultText.Text);
+        }
+
+        [Fact]
+        public void BouncesAreJudgedByTheCourtZoneTheyFallIn()
+        {
+            StartMatch();
+            string[] zones = { "ServeLeftUp", "ServeRightUp", "BackUp", "CorridorUpLeft", "ServeLeftDown", "ServeRightDown", "BackDown", "Outside" };
+            Collider[] colliders = zones.Select(z => GameObject.Find(z).collider).ToArray();
+            string[] serveIn = zones.Where((z, i) => Judge(() => Manager.BallCollisionForServe(colliders[i]), 1)).ToArray();
+            Assert.Equal(new[] { "ServeLeftUp" }, serveIn);
+            serveIn = zones.Where((z, i) => Judge(() => Manager.BallCollisionForServe(colliders[i]), 2)).ToArray();
+            Assert.Equal(new[] { "ServeRightDown" }, serveIn);
+            string[] rallyIn = zones.Where((z, i) => Judge(() => Manager.BallCollision(colliders[i]), 1)).ToArray();
+            Assert.Equal(new[] { "ServeLeftUp", "ServeRightUp", "BackUp" }, rallyIn);
+            rallyIn = zones.Where((z, i) => Judge(() => Manager.BallCollision(colliders[i]), 2)).ToArray();
+            Assert.Equal(new[] { "ServeLeftDown", "ServeRightDown", "BackDown" }, rallyIn);
+        }
+
+        // True if the ball that team i_Team sent is in: the point goes on.
+        static bool Judge(System.Action i_Bounce, int i_Team)
+        {
+            GameplayManager.Instance.m_Restart();
+            Manager.TeamWhoHits = i_Team;
+            Manager.Playing = true;
+            i_Bounce();
+            return Manager.IsGameInPlay();
+        }
+
+        [Fact]
+        public void ALateHitIsALobOrAShotIntoTheNet()
+        {
+            StartMatch();
+            Vector3 ball = new Vector3(1f, 1f, -10f);
+            Manager.m_LateHitParams.m_LobChance = 100f;
+            Human.IsLateHit = true;
+            Vector3 lob = Manager.HumanHit(ball, PowerBarController.PowerLvlType.Pwr2, 0f, Human);
+            Assert.True(Human.m_IsNextHitLob);
+            Assert.True(Manager.IsNextShotPerfect);
+            Assert.Equal(2.25f * 0.914f, HeightAtTheNet(ball, lob), 2);
+
+            Manager.m_LateHitParams.m_LobChance = 0f;
+            Manager.IsNextShotPerfect = false;
+            Vector3 low = Manager.HumanHit(ball, PowerBarController.PowerLvlType.Pwr2, 0f, Human);
+            Assert.Equal(0.5f * 0.914f, HeightAtTheNet(ball, low), 2);
+
+            Human.IsLateHit = false;
+            Vector3 normal = Manager.HumanHit(ball, PowerBarController.PowerLvlType.Pwr2, 0f, Human);
+            Assert.False(Human.m_IsNextHitLob);
+            Assert.True(HeightAtTheNet(ball, normal) > 0.914f + 0.1f);
+        }
+
+        static float HeightAtTheNet(Vector3 i_From, Vector3 i_Velocity)
+        {
+            float t = -i_From.z / i_Velocity.z;
+            return i_From.y + i_Velocity.y * t + Physics.gravity.y * t * t / 2f;
+        }
+
+        [Fact]
+        public void HoldingTheButtonChargesThePowerBarUpToTheAthletesTier()
+        {
+            StartMatch();
+            ServeWithTheButton();
+            PlayUntil(() => Human.AllowedToCharge);
+            Button.Press();
+            Frames(40);
+            PowerBarController bar = Manager.m_HUD.PowerBarControllers[0];
+            Assert.Equal(0.33f, Human.Power);
+            Assert.Equal(PowerBarController.PowerLvlType.Pwr1, Human.PowerLevel);
+            Assert.Equal(PowerBarController.PowerLvlType.Pwr1, bar.Tier);
+            Assert.Contains("obs_mb_charge", Log.ToString());
+
+            bar.LockBarAt(1f);
+            float[] powers = { 0.2f, 0.5f, 0.8f, 1f };
+            Assert.Equal(new[] { 0, 1, 2, 3 }, powers.Select(p => { bar.Power = p; return (int)bar.Tier; }));
+            bar.LockBarAt(0.66f);
+            Assert.Equal(PowerBarController.PowerLvlType.Pwr2, bar.Tier);
+        }
+
+        [Fact]
+        public void TheFirstMatchShowsTheTutorialsTwoPages()
+        {
+            StartMatch(false);
+            string shown = Play("wait 0.5", "show");
+            Assert.Contains("popup: TutorialInGame", shown);
+            Assert.Contains("text: Tap when the ball is at the top of the toss to serve.", shown);
+            shown = Play("click Ok", "wait 0.5", "show");
+            Assert.Contains("text: Hold the button as the ball comes to charge your shot, release it to hit.", shown);
+            Play("click Ok", "wait 0.5");
+            Assert.Empty(PopupManager.Instance.m_ListPopup);
+            Assert.True(ProgressionManager.Instance.IsTutorialDone(ProgressionManager.eTutorial.knTennis));
+        }
+    }
+}
