@@ -11,7 +11,7 @@ namespace Player
         const string BounceFx = "Tennis/FX_BallBounce";
         const string WrongBounceFx = "Tennis/FX_WrongBounce";
         const float HalfLength = 11.885f, HalfWidth = 4.115f, AlleyWidth = 1.37f, ServiceLine = 6.4f, NetHeight = 0.914f;
-        const float Far = 1000f;
+        const float Far = 1000f;     // the ground reaches far: a flat shot can fly a long way before its second bounce
 
         public static void Register()
         {
@@ -22,7 +22,7 @@ namespace Player
             Host.RegisterPrefab(ApplicationConfig.POPUP_PATH + ApplicationConfig.POPUP.TutorialInGame, Tutorial);
         }
 
-        // The athlete model's clips that the players play, with their lengths.
+        // The athlete model's clips that the players play, with their lengths in TennisPlayer.ANIM's order.
         public static void AddClips(Animation animation)
         {
             float[] lengths = { 2f, 0.6f, 0.5f, 1.5f, 2f, 2f, 0.5f, 0.8f, 0.3f, 0.5f, 0.3f, 0.5f };
@@ -58,19 +58,20 @@ namespace Player
         // The court's zones are trigger boxes 5 cm over the solid ground, so that a bounce tells where the ball fell.
         static void Court(GameObject colliders)
         {
+            GameObject up = Build.Child(colliders, "_up"), down = Build.Child(colliders, "_down");
             Box(colliders, "Ground", 0f, 0f, 2 * Far, 2 * Far, false).material = new PhysicMaterial { bounciness = 0.8f };
-            Box(colliders, "_up/ServeLeftUp", -HalfWidth / 2, ServiceLine / 2, HalfWidth, ServiceLine, true);
-            Box(colliders, "_up/ServeRightUp", HalfWidth / 2, ServiceLine / 2, HalfWidth, ServiceLine, true);
-            Box(colliders, "_up/BackUp", 0f, (ServiceLine + HalfLength) / 2, 2 * HalfWidth, HalfLength - ServiceLine, true);
-            Box(colliders, "_up/CorridorUpLeft", -HalfWidth - AlleyWidth / 2, HalfLength / 2, AlleyWidth, HalfLength, true);
-            Box(colliders, "_down/ServeLeftDown", -HalfWidth / 2, -ServiceLine / 2, HalfWidth, ServiceLine, true);
-            Box(colliders, "_down/ServeRightDown", HalfWidth / 2, -ServiceLine / 2, HalfWidth, ServiceLine, true);
-            Box(colliders, "_down/BackDown", 0f, -(ServiceLine + HalfLength) / 2, 2 * HalfWidth, HalfLength - ServiceLine, true);
+            Box(up, "ServeLeftUp", -HalfWidth / 2, ServiceLine / 2, HalfWidth, ServiceLine, true);
+            Box(up, "ServeRightUp", HalfWidth / 2, ServiceLine / 2, HalfWidth, ServiceLine, true);
+            Box(up, "BackUp", 0f, (ServiceLine + HalfLength) / 2, 2 * HalfWidth, HalfLength - ServiceLine, true);
+            Box(up, "CorridorUpLeft", -HalfWidth - AlleyWidth / 2, HalfLength / 2, AlleyWidth, HalfLength, true);
+            Box(down, "ServeLeftDown", -HalfWidth / 2, -ServiceLine / 2, HalfWidth, ServiceLine, true);
+            Box(down, "ServeRightDown", HalfWidth / 2, -ServiceLine / 2, HalfWidth, ServiceLine, true);
+            Box(down, "BackDown", 0f, -(ServiceLine + HalfLength) / 2, 2 * HalfWidth, HalfLength - ServiceLine, true);
             // Out: either side of the singles court, and behind each baseline
             foreach (float side in new[] { -1f, 1f })
             {
-                Box(colliders, "Outside", side * (HalfWidth + Far) / 2, 0f, Far - HalfWidth, 2 * Far, true, true);
-                Box(colliders, "Outside", 0f, side * (HalfLength + Far) / 2, 2 * HalfWidth, Far - HalfLength, true, true);
+                Box(colliders, "Outside", side * (HalfWidth + Far) / 2, 0f, Far - HalfWidth, 2 * Far, true);
+                Box(colliders, "Outside", 0f, side * (HalfLength + Far) / 2, 2 * HalfWidth, Far - HalfLength, true);
             }
 
             // The net stops the ball; a slightly larger trigger tells that the ball touched it.
@@ -97,10 +98,10 @@ namespace Player
             Spot(colliders, "PerfectServeTargetSpotHuman", 3.5f, 6f);
         }
 
-        static BoxCollider Box(GameObject parent, string path, float x, float z, float sizeX, float sizeZ, bool trigger, bool another = false)
+        static BoxCollider Box(GameObject parent, string name, float x, float z, float sizeX, float sizeZ, bool trigger)
         {
-            GameObject go = another ? new GameObject(path) : Build.Child(parent, path);
-            if (another) go.transform.parent = parent.transform;
+            GameObject go = new GameObject(name);
+            go.transform.parent = parent.transform;
             go.transform.position = new Vector3(x, trigger ? -0.475f : -0.5f, z);
             go.transform.localScale = new Vector3(sizeX, trigger ? 1.05f : 1f, sizeZ);
             BoxCollider box = go.AddComponent<BoxCollider>();

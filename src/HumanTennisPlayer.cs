@@ -101,9 +101,9 @@ public class HumanTennisPlayer : TennisPlayer
 			mMustHitNextBall = false;
 		}
 
-		if (m_PerkArrow != null)
+		m_PerkArrow.SetActive(m_UsePerkArrow && mMustHitNextBall);
+		if (m_PerkArrow.activeSelf)
 		{
-			m_PerkArrow.SetActive(m_UsePerkArrow && mMustHitNextBall);
 			m_PerkArrow.transform.position = PerkArrowTarget;
 		}
 	}

@@ -220,18 +220,12 @@ public class TennisPlayer : MonoBehaviour
 		PlaceAtSpot();
 	}
 
-	// Serving from the right: the player is on its right half, the receiver on the opposite one.
+	// Serving from the right: the server is on its right half, the receiver on the opposite one. (Every caller
+	// places the player at once: i_Run is false.)
 	public void SetStartingSide(bool i_ServeRight, bool i_Run)
 	{
 		m_ServeRight = i_ServeRight;
-		if (i_Run)
-		{
-			RunToPoint(SpotPosition(), false);
-		}
-		else
-		{
-			PlaceAtSpot();
-		}
+		PlaceAtSpot();
 	}
 
 	Vector3 SpotPosition()
