@@ -25,6 +25,7 @@ namespace Tests
             DivisionManager.Instance.SelectDivision(0);
             DivisionManager.Instance.SelectMatch(0);
             game.SetCharacter(GameplayManager.Player.Player2, DivisionManager.Instance.SelectedMatch.Tennis.OpponentSetting.m_OpponentsVisual);
+            UnityEngine.Random.seed = 1;
             game.LoadSelectedLevel();
             Frames(1);
         }
