@@ -11,6 +11,9 @@ namespace Player
             Host.RegisterScene(Game.FirstScene, BuildBoot);
             Menus.Register();
             Profile.Register();
+            Multi.Register();
+            Play.Register();
+            Results.Register();
             Tennis.Register();
         }
 
@@ -27,6 +30,7 @@ namespace Player
             managers.AddComponent<FabricManagerExt>().m_AudioListener = listener;
             managers.AddComponent<NMAManager>();
             managers.AddComponent<FlurryManager>();
+            managers.AddComponent<PurchaseManager>();
             managers.AddComponent<LoginManager>();
             managers.AddComponent<UIManager>().m_ListCameraSettings.Add(new EZCameraSettings { camera = mainCamera, mask = mainCamera.cullingMask });
             managers.AddComponent<OptionsManager>();
@@ -36,6 +40,7 @@ namespace Player
             managers.AddComponent<PopupManager>();
             PlayerManager players = Profile.AddToBoot(managers);
             Divisions.AddToBoot(managers);
+            Online.AddToBoot(managers);
 
             // After the splash: the daily reward, or the main menu.
             SplashScreenGaldavo splash = Build.Screen<SplashScreenGaldavo>("SplashScreen");

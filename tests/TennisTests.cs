@@ -17,7 +17,7 @@ namespace Tests
         void StartMatch(bool i_TutorialDone = true)
         {
             Boot();
-            Play("wait 6");
+            Play("wait 6", "click Day1", "wait 0.5", "click Button", "wait 1");
             if (i_TutorialDone) ProgressionManager.Instance.SetTutorialDone(ProgressionManager.eTutorial.knTennis);
             GameplayManager game = GameplayManager.Instance;
             game.SelectedGame = GameplayManager.Game.Tennis;
@@ -80,23 +80,29 @@ namespace Tests
         }
 
         [Fact]
-        public void AMatchPlayedWithTheButtonEndsWithAWinnerAndItsResults()
+        public void AMatchPlayedWithTheButtonEndsWithTheRewardsThenTheResults()
         {
             StartMatch();
+            Character alex = GameplayManager.Instance.P1Character;
             PlayUntil(() => GameplayManager.Instance.GameIsEnded, 20000);
 
             Assert.True(GameplayManager.Instance.PlayerHasWon);
-            Assert.Equal(new[] { 2, 0 }, new[] { Score.GetScore_Game(1), Score.GetScore_Game(2) });
             var results = GameplayManager.Instance.ResultScreenInfoList;
             Assert.Equal(new[] { Character.CharacterVisual.Boy, Character.CharacterVisual.OppBoy1 }, results.Select(r => r.m_Visual));
             Assert.Equal(new[] { 2, 0 }, results.Select(r => r.m_TennisGames));
-            Assert.Equal(Score.TeamTotalPoints(1), results[0].m_TennisSetPts);
-            Assert.Contains("RewardsPopup", Log.ToString());
             Assert.Equal(TennisPlayer.STATE.WIN_LOSE, Human.GetState);
-            string shown = Play("show");
+            string shown = Play("wait 0.5", "show").Replace("\r", "");
+            Assert.Contains("popup: RewardsPopup", shown);
             Assert.Contains("text: Game, set and match Alex", shown);
             Assert.Contains("text: Games 2 - 0", shown);
             Assert.Contains("button: Pause (disabled)", shown);
+            Assert.Equal(1050UL + 150, PlayerManager.Instance.Coins);
+
+            shown = Play("click Continue", "wait 1", "show").Replace("\r", "");
+            Assert.Contains("screen: ResultTennisScreen", shown);
+            Assert.Contains("text: Alex\ntext: 2\ntext: Ivan\ntext: 0", shown);
+            Assert.Equal(1UL, alex.Statistics.m_TennisWin);
+            Assert.Equal((ulong)Score.TeamTotalPoints(1), alex.Statistics.m_TennisPoints);
         }
 
         [Fact]
@@ -142,6 +148,7 @@ namespace Tests
         {
             StartMatch();
             PlayUntil(() => Manager.mPlayer2.HitBallCount == 1);
+            Assert.Equal(GameObject.Find("FX_BallHit").transform.position, GameObject.Find("FX_BallTrail").transform.position);
             Manager.mPlayer2.m_Reach = 0f;
             PlayUntil(() => !Manager.IsGameInPlay());
             Assert.Equal(15, Score.GetScore_Point(1));
@@ -163,30 +170,31 @@ namespace Tests
         }
 
         [Fact]
-        public void ARestartAfterTheMatchStartsANewOneAndPauseAsksForThePausePopup()
+        public void PauseRestartsTheMatchAndARematchForgetsTheFirstResults()
         {
             StartMatch();
+            Score.GainPoint(2);
+            Play("click Pause", "wait 0.5", "click Restart", "wait 0.5");
+            Assert.Equal(0, Score.GetScore_Point(2));
+            Assert.Equal(1f, Time.timeScale);
+            ServeWithTheButton();
+            Frames(10);
+            Assert.Equal(global::Ball.STATE.SERVED, Manager.mBallRef.CurrentState);
+
             for (int i = 0; i < 7; i++) Score.GainPoint(2);
+            PlayUntil(() => Manager.IsGameInPlay() && Human.GetState == TennisPlayer.STATE.THROWING);
             ServeOut();
             Frames(120);
             ServeOut();
             Frames(250);
-            Assert.True(GameplayManager.Instance.GameIsEnded);
             Assert.False(GameplayManager.Instance.PlayerHasWon);
+            Assert.IsType<ResultTennisScreen>(ApplicationManager.Instance.CurrentScreen);
             Assert.Equal(2, GameplayManager.Instance.ResultScreenInfoList.Count);
-            Assert.Contains("ResultTennisScreen", Log.ToString());
-
             GameplayManager.Instance.m_Restart();
             Assert.Empty(GameplayManager.Instance.ResultScreenInfoList);
             Assert.False(GameplayManager.Instance.GameIsEnded);
             Assert.Equal(0, Score.GetNumberOfGames());
-            PlayUntil(() => Human.GetState == TennisPlayer.STATE.THROWING && Ball.rigidbody.velocity.y < 0f);
-            Manager.SendMsg(string.Empty, HumanTennisPlayer.PRESS, "0");
-            Frames(10);
-            Assert.Equal(global::Ball.STATE.SERVED, Manager.mBallRef.CurrentState);
 
-            Manager.m_HUD.OnPauseClick();
-            Assert.Contains("PausePopup", Log.ToString());
             GameplayManager.Instance.m_OnQuit();
             Assert.Equal(FabricManagerExt.Group.UI_GROUP, FabricManagerExt.Instance.LoadedBank);
             Assert.Null(Human.transform.Find("Boy"));
