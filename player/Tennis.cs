@@ -214,10 +214,16 @@ namespace Player
             return fx;
         }
 
+        // Its text shows while its animation plays.
         static GameObject WrongBounce()
         {
             GameObject fx = Fx("FX_WrongBounce");
-            Build.Add<SpriteTextLocalizator.LocalizedSpriteText>(fx, "Txt_Out");
+            GameObjActivator activator = fx.AddComponent<GameObjActivator>();
+            activator.m_GameObjs = new[] { Build.Add<SpriteTextLocalizator.LocalizedSpriteText>(fx, "Txt_Out").gameObject };
+            AnimationClip clip = new AnimationClip { length = 1f };
+            clip.AddEvent(new AnimationEvent { time = 0f, functionName = "Enable" });
+            clip.AddEvent(new AnimationEvent { time = 1f, functionName = "Disable" });
+            fx.animation.AddClip(clip, "FX_Tennis_BallOut");
             return fx;
         }
 
