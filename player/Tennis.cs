@@ -32,6 +32,7 @@ namespace Player
 
         static void BuildLevel()
         {
+            // The court first: TennisManager's Awake asks RefManager for its layout
             GameObject court = new GameObject("Court");
             court.AddComponent<RefManager>().m_LayoutParent = court.transform;
             Court(Build.Child(court, "CourtCollider"));
