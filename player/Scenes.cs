@@ -15,6 +15,7 @@ namespace Player
             Play.Register();
             Results.Register();
             Racing.Register();
+            Tennis.Register();
         }
 
         // The first scene: the managers that live through every scene change, and the splash screen.

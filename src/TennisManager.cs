@@ -797,6 +797,7 @@ public class TennisManager : MonoBehaviour
 
             // Change serve side
             mMustServeRight = true;
+            mNumberOfFaults = 0;
             
             // Reset elements
             SetGoodPlayerAtServe();
@@ -948,6 +949,7 @@ public class TennisManager : MonoBehaviour
     {
         // Init score
         ScoreManager.Instance.StartNewGame();
+        GameplayManager.Instance.ClearResultScreenCharacter();
 
         // Go to basic step
         InitMatch();
