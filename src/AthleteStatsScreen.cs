@@ -1,23 +1,11 @@
 using UnityEngine;
 
 // The selected athlete's record in both sports.
-public class AthleteStatsScreen : UIScreen
+public class AthleteStatsScreen : MenuScreen
 {
 	public SpriteText m_Name;
 	public SpriteText m_Tennis;
 	public SpriteText m_JetSki;
-
-	protected override void Awake()
-	{
-		base.Awake();
-		m_AndroidCallback += OnClick_Back;
-	}
-
-	protected override void OnDestroy()
-	{
-		base.OnDestroy();
-		m_AndroidCallback -= OnClick_Back;
-	}
 
 	protected override void Start()
 	{
@@ -31,11 +19,5 @@ public class AthleteStatsScreen : UIScreen
 		m_Name.Text = athlete.Name + " - " + athlete.GetCurrentRankClassText();
 		m_Tennis.Text = GameplayManager.Game.Tennis + ": " + stats.m_TennisWin + "/" + stats.m_TennisPlayed + ", " + stats.m_TennisPoints + " - " + stats.m_TennisPointsAgainst + ", " + stats.m_TennisAce;
 		m_JetSki.Text = GameplayManager.Game.JetSki + ": " + stats.m_JetSkiWin + "/" + stats.m_JetSkiPlayed;
-	}
-
-	public void OnClick_Back()
-	{
-		PlayButtonSfx();
-		ApplicationManager.Instance.LoadPreviousScreen();
 	}
 }

@@ -1,19 +1,13 @@
 using UnityEngine;
 
 // The matches of a division for the sport chosen on the play screen: a radio button a division, a card a match.
-public class DivisionScreen : UIScreen
+public class DivisionScreen : MenuScreen
 {
 	// Opens every match (set by tests and debug builds; the game never sets it).
 	public static bool s_Cheat = false;
 
 	public DivisionHandler m_DivisionHandler;		// the division's title and a radio button a division
 	public DivisionPanel m_DivisionPanel;			// the cards of the division's matches
-
-	protected override void Awake()
-	{
-		base.Awake();
-		m_AndroidCallback += OnClick_Back;
-	}
 
 	protected override void Start()
 	{
@@ -28,23 +22,11 @@ public class DivisionScreen : UIScreen
 		ShowSelectedDivision();
 	}
 
-	protected override void OnDestroy()
-	{
-		base.OnDestroy();
-		m_AndroidCallback -= OnClick_Back;
-	}
-
 	// A division's radio button: the division whose button is on.
 	public void OnClick_Division()
 	{
 		ShowDivision(System.Array.FindIndex(m_DivisionHandler.m_RadioButtons, i_Radio => i_Radio.Value));
 		PlayButtonSfx();
-	}
-
-	public void OnClick_Back()
-	{
-		PlayButtonSfx();
-		ApplicationManager.Instance.LoadPreviousScreen();
 	}
 
 	void ShowSelectedDivision()

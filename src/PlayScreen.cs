@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // The play screen: a tile a sport, each with its single player and two players buttons.
-public class PlayScreen : UIScreen
+public class PlayScreen : MenuScreen
 {
 	public SportPanelItem[] m_SportPanels;
 
@@ -12,18 +12,5 @@ public class PlayScreen : UIScreen
 		{
 			panel.InitCamera(mCamera);
 		}
-		m_AndroidCallback += OnClick_Back;
-	}
-
-	protected override void OnDestroy()
-	{
-		base.OnDestroy();
-		m_AndroidCallback -= OnClick_Back;
-	}
-
-	public void OnClick_Back()
-	{
-		PlayButtonSfx();
-		ApplicationManager.Instance.LoadPreviousScreen();
 	}
 }

@@ -2,25 +2,13 @@ using UnityEngine;
 
 // Two players choose the court or the track: a card each in a scroll list; a tap on the current card goes on to
 // the corner selection.
-public class SelectRaceScreen : UIScreen
+public class SelectRaceScreen : MenuScreen
 {
 	public GameObject m_TrackCardPrefab;
 	public UIScrollListWithDots m_ScrollList;
 	public SpriteText m_Title;
 	public string[] m_TennisCourtIds;		// the courts' names in the language sheet
 	public string[] m_JetskiTrackIds;		// the tracks' names in the language sheet
-
-	protected override void Awake()
-	{
-		base.Awake();
-		m_AndroidCallback += OnClick_Back;
-	}
-
-	protected override void OnDestroy()
-	{
-		base.OnDestroy();
-		m_AndroidCallback -= OnClick_Back;
-	}
 
 	protected override void Start()
 	{
@@ -41,11 +29,5 @@ public class SelectRaceScreen : UIScreen
 	{
 		PlayButtonSfx();
 		ApplicationManager.Instance.LoadScreen(ApplicationConfig.SCREEN.CornerSelectScreen);
-	}
-
-	public void OnClick_Back()
-	{
-		PlayButtonSfx();
-		ApplicationManager.Instance.LoadPreviousScreen();
 	}
 }

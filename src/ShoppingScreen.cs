@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // The shop: a panel of perks and a panel of coin packs.
-public class ShoppingScreen : UIScreen
+public class ShoppingScreen : MenuScreen
 {
 	// The panel shown when the shop opens.
 	public static SportsCenterScreen.Panel m_InitPanel = SportsCenterScreen.Panel.Perks;
@@ -12,19 +12,12 @@ public class ShoppingScreen : UIScreen
 	protected override void Awake()
 	{
 		base.Awake();
-		m_AndroidCallback += OnClick_Back;
 		ShowPanel(((int)m_InitPanel).ToString());
 		for (int i = 0; i < m_PerkPanels.Length; i++)
 		{
 			PlayerManager.Perks perk = (PlayerManager.Perks)(i + 1);
 			m_PerkPanels[i].SetupPerk(perk, PlayerManager.Instance.m_PerkData[(int)perk].m_Cost);
 		}
-	}
-
-	protected override void OnDestroy()
-	{
-		base.OnDestroy();
-		m_AndroidCallback -= OnClick_Back;
 	}
 
 	// A tab's button passes the panel's index.
@@ -35,11 +28,5 @@ public class ShoppingScreen : UIScreen
 		{
 			m_Panels[i].SetActive(i == panel);
 		}
-	}
-
-	public void OnClick_Back()
-	{
-		PlayButtonSfx();
-		ApplicationManager.Instance.LoadPreviousScreen();
 	}
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 // The training of the selected athlete: choose a pack, start it for its cost; it ends when its time is up, or at
 // once when it is skipped for coins.
-public class TrainningScreen : UIScreen
+public class TrainningScreen : MenuScreen
 {
 	public TrainingPack[] m_Packs;
 	public SpriteText m_Skills;			// the athlete's skills
@@ -23,14 +23,12 @@ public class TrainningScreen : UIScreen
 			TrainingSession session = pack.m_Session;
 			pack.m_Text.Text = "+" + session.m_Boost + " " + session.m_Type + " " + session.m_Cost + "^ " + new System.TimeSpan(session.m_Hours, session.m_Minutes, session.m_Seconds);
 		}
-		m_AndroidCallback += OnClick_Back;
 		Messenger.AddListener(Character.TRAINING_ENDED, OnTrainingEnded);
 	}
 
 	protected override void OnDestroy()
 	{
 		base.OnDestroy();
-		m_AndroidCallback -= OnClick_Back;
 		Messenger.RemoveListener(Character.TRAINING_ENDED, OnTrainingEnded);
 	}
 
@@ -98,12 +96,6 @@ public class TrainningScreen : UIScreen
 			athlete.StopTraining();
 			ProfileManager.Instance.SaveAllFiles();
 		}
-	}
-
-	public void OnClick_Back()
-	{
-		PlayButtonSfx();
-		ApplicationManager.Instance.LoadPreviousScreen();
 	}
 
 	void OnTrainingEnded()
