@@ -1,6 +1,7 @@
 // The jet-ski race's scene as its file held it: a closed track (an oval of two straights and two curves) with a ramp,
-// the human car and three AI cars, the race manager, the race camera and the HUD (a button with its power bar in each
-// corner, the pause button, the countdown, the position and lap, the race time); and the "who's who" marker prefab.
+// four cars (the human car, and the second player's in a two-player race, then AI cars), the race manager, the race
+// camera and the HUD (a button with its power bar in each corner, the pause button, the countdown, each human's
+// position and lap, the race time); and the "who's who" marker prefab.
 using UnityEngine;
 
 namespace Player
@@ -23,12 +24,12 @@ namespace Player
             TurboTimeLevelManager race = level.AddComponent<TurboTimeLevelManager>();
             level.AddComponent<InputManager>();
             refs.m_Spline = Track(level);
-            refs.m_Hud = Hud(race);
 
+            int humans = (int)GameplayManager.Instance.Mode;
             refs.m_CarArray = new TurboTimeBaseCar[4];
-            refs.m_CarArray[0] = Car<TurboTimePlayerCar>(level, "JetSkiP1");
-            refs.m_CarArray[0].m_HUDPosAndLap = refs.m_Hud.GetComponentInChildren<HUDPosAndLap>();
-            for (int i = 1; i < refs.m_CarArray.Length; i++) refs.m_CarArray[i] = Car<TurboTimeAICar>(level, "JetSkiAI" + i);
+            for (int i = 0; i < humans; i++) refs.m_CarArray[i] = Car<TurboTimePlayerCar>(level, "JetSkiP" + (i + 1));
+            for (int i = humans; i < refs.m_CarArray.Length; i++) refs.m_CarArray[i] = Car<TurboTimeAICar>(level, "JetSkiAI" + i);
+            refs.m_Hud = Hud(race, refs.m_CarArray, humans);
 
             GameObject camera = new GameObject("RaceCamera");
             camera.AddComponent<Camera>();
@@ -73,7 +74,7 @@ namespace Player
             return script;
         }
 
-        static HUDOneButtonRacing Hud(TurboTimeLevelManager race)
+        static HUDOneButtonRacing Hud(TurboTimeLevelManager race, TurboTimeBaseCar[] cars, int humans)
         {
             HUDOneButtonRacing hud = Build.Screen<HUDOneButtonRacing>("HUDOneButtonRacing");
             GameObject root = hud.gameObject;
@@ -83,10 +84,14 @@ namespace Player
             hud.m_FXAnimResult = Build.Add<Animation>(root, "Content/Result");
             foreach (string clip in new[] { "WIN", "LOSE", "FinalLap" }) Profile.Clip(hud.m_FXAnimResult, "Jetski_HUD_FinishResult_" + clip, 2f);
 
-            HUDPosAndLap posAndLap = Build.Add<HUDPosAndLap>(root, "Content/PosAndLap");
-            posAndLap.m_Position = Build.Text(root, "Content/PosAndLap/Position");
-            posAndLap.m_Lap = Build.Text(root, "Content/PosAndLap/Lap");
-            posAndLap.m_LapTime = Build.Text(root, "Content/PosAndLap/LapTime");
+            for (int i = 0; i < humans; i++)
+            {
+                HUDPosAndLap posAndLap = Build.Add<HUDPosAndLap>(root, "Content/PosAndLapP" + (i + 1));
+                posAndLap.m_Position = Build.Text(posAndLap.gameObject, "Position");
+                posAndLap.m_Lap = Build.Text(posAndLap.gameObject, "Lap");
+                posAndLap.m_LapTime = Build.Text(posAndLap.gameObject, "LapTime");
+                cars[i].m_HUDPosAndLap = posAndLap;
+            }
             hud.m_Timer = Build.Text(root, "Content/Timer");
             hud.m_AccelerationDisplay = Build.Text(root, "Content/Acceleration");
 

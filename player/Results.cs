@@ -67,12 +67,13 @@ namespace Player
             return screen.gameObject;
         }
 
-        // The two players' race: a row each; its own name and winner/loser fields are player 1's.
+        // The two players' race: a row per racer (the AI cars race too); its own name and winner/loser fields are
+        // player 1's.
         static GameObject JetskiMulti()
         {
             ResultJetskiScreenMultiPlayer screen = Build.Screen<ResultJetskiScreenMultiPlayer>("ResultJetskiScreenMultiPlayer");
             screen.mRaceTimeText = new List<SpriteText>();
-            Rows(screen, 2, i => screen.mRaceTimeText.Add(Build.Text(screen.gameObject, "Content/Row" + i + "/Time")));
+            Rows(screen, 4, i => screen.mRaceTimeText.Add(Build.Text(screen.gameObject, "Content/Row" + i + "/Time")));
             Players(screen, true);
             screen.mPlayerNameText = screen.mPlayer1NameText;
             screen.mWinLoseText = screen.mWinLoseP1Text;

@@ -121,9 +121,9 @@ public class HUDOneButtonRacing : HUDGenericGame
 	{
 		UIButton lButton = null;
 		if (i_Index == 0)
-			lButton = m_Button1;
+			lButton = m_P1Button.GetComponent<UIButton>();
 		else if (i_Index == 1)
-			lButton = m_Button2;
+			lButton = m_P2Button.GetComponent<UIButton>();
 
 		if (lButton != null)
 			lButton.SetControlState(UIButton.CONTROL_STATE.DISABLED);

@@ -16,6 +16,18 @@ namespace Tests
             Play("click Play", "wait 1", "click " + sport + "Multi", "wait 0.5", "click Athlete2", "click Athlete2", "click Athlete5", "wait 1");
         }
 
+        // The tennis tutorial done; P1 on the lower right corner and P2 on the upper left (or the other way round),
+        // then the level.
+        void StartLevel(string sport, bool swapped = false)
+        {
+            ToMainMenu();
+            ProgressionManager.Instance.SetTutorialDone(ProgressionManager.eTutorial.knTennis);
+            ChooseTwoAthletes(sport);
+            Play("click Card0", "wait 1");
+            if (swapped) Play("drag P1Button CornerUpperLeft", "drag P2Button CornerLowerRight", "drag P1Button CornerUpperLeft");
+            Play("click Confirm", "wait 1");
+        }
+
         [Fact]
         public void TwoAthletesAreChosenThenTheCurrentCardLeadsToTheCorners()
         {
@@ -58,6 +70,67 @@ namespace Tests
             Assert.Equal(Color.green, game.P2Color);
             Play("click Confirm", "wait 1");
             Assert.Contains("Level: Level_OneButtonTennis", Log.ToString());
+        }
+
+        // Each player's button as in a single player match; player 2 lets go once the ball is level.
+        [Fact]
+        public void ATwoPlayerMatchEndsOnItsResultScreenWithBothPlayers()
+        {
+            StartLevel("Tennis");
+            TennisManager tennis = TennisManager.Instance;
+            TennisPlayer[] players = { tennis.mPlayer1, tennis.mPlayer2 };
+            UIButton[] buttons = { tennis.m_HUD.m_Button1, tennis.m_HUD.m_Button2 };
+            bool[] pressed = new bool[2];
+            for (int frame = 0; frame < 20000 && !GameplayManager.Instance.GameIsEnded; frame++)
+            {
+                for (int i = 0; i < 2; i++) pressed[i] = TennisTests.ButtonFrame(players[i], buttons[i], pressed[i], i == 0);
+                Frames(1);
+            }
+            string shown = Play("wait 1", "show").Replace("\r", "");
+            Assert.Contains("screen: ResultTennisScreenMultiPlayer", shown);
+            Assert.Contains("text: Chris\ntext: Fiona\ntext: Chris\ntext: Winner\ntext: Fiona\ntext: Loser", shown);
+        }
+
+        [Fact]
+        public void ATwoPlayerRaceEndsOnItsResultScreenWithEveryRacersTime()
+        {
+            StartLevel("JetSki");
+            TurboTimeBaseCar[] cars = TurboTimeRefManager.Instance.m_CarArray;
+            string shown = Play("press ButtonLowerRight", "press ButtonUpperLeft", "wait 80", "show").Replace("\r", "");
+            Assert.Contains("screen: ResultJetskiScreenMultiPlayer", shown);
+            foreach (TurboTimeBaseCar car in cars)
+                Assert.Contains("text: " + PlayerManager.Instance.GetCharacter(car.m_Visual.m_Visual).Name + "\ntext: " + MathUtils.FloatTimeToString(car.GetCurrentTime()), shown);
+            Assert.Contains("text: Chris\ntext: Loser\ntext: Fiona\ntext: Winner", shown);
+        }
+
+        [Fact]
+        public void EachCornersButtonDrivesThePlayerOnThatCorner()
+        {
+            StartLevel("Tennis", true);
+            TennisPlayer p1 = TennisManager.Instance.mPlayer1, p2 = TennisManager.Instance.mPlayer2;
+            for (int i = 0; i < 300 && p1.GetState != TennisPlayer.STATE.THROWING; i++) Frames(1);
+            Play("press ButtonLowerRight");
+            Assert.Equal(TennisPlayer.STATE.THROWING, p1.GetState);
+            Play("press ButtonUpperLeft", "wait 0.5");
+            Assert.Equal(TennisPlayer.STATE.SERVING, p1.GetState);
+            Assert.True(p2.Power > 0f);
+            Assert.Equal(0f, p1.Power);
+        }
+
+        // The end of the race disables the button of the player who has ended it.
+        [Fact]
+        public void EachCornersButtonDrivesTheCarOnThatCorner()
+        {
+            StartLevel("JetSki", true);
+            TurboTimeBaseCar p1 = TurboTimeRefManager.Instance.m_CarArray[0], p2 = TurboTimeRefManager.Instance.m_CarArray[1];
+            float start1 = p1.ComputedPosition, start2 = p2.ComputedPosition;
+            Play("press ButtonLowerRight", "wait 4");
+            Assert.Equal(start1, p1.ComputedPosition);
+            Assert.True(p2.ComputedPosition > start2);
+
+            string shown = Play("wait 60", "show");
+            Assert.True(p2.HasFinished());
+            Assert.Contains("button: ButtonLowerRight (disabled)\nbutton: ButtonUpperLeft\n", shown.Replace("\r", ""));
         }
     }
 }

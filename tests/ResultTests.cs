@@ -94,9 +94,9 @@ namespace Tests
         [Fact]
         public void TwoPlayersRaceShowsBothTimesAndWhoWon()
         {
-            Finish(GameplayManager.Game.JetSki, true, false, new Info(Visual.Girl, 58f), new Info(Visual.Boy, 59.5f));
+            Finish(GameplayManager.Game.JetSki, true, false, new Info(Visual.Girl, 58f), new Info(Visual.Boy, 59.5f), new Info(Visual.OppBoy1, 60f), new Info(Visual.OppBoy2, 61f));
             ApplicationManager.Instance.LoadScreen(ApplicationConfig.SCREEN.ResultJetskiScreenMultiPlayer);
-            Assert.Contains("text: Emma\ntext: 0:58.00\ntext: Alex\ntext: 0:59.50\ntext: Alex\ntext: Loser\ntext: Emma\ntext: Winner", Shown(Play("wait 1", "show")));
+            Assert.Contains("text: Emma\ntext: 0:58.00\ntext: Alex\ntext: 0:59.50\ntext: Ivan\ntext: 1:00.00\ntext: Jack\ntext: 1:01.00\ntext: Alex\ntext: Loser\ntext: Emma\ntext: Winner", Shown(Play("wait 1", "show")));
         }
 
         [Fact]

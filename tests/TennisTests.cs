@@ -30,27 +30,37 @@ namespace Tests
             Frames(1);
         }
 
-        // The scripted button, one frame: a tap at the top of the toss; held while the ball comes, released in the
-        // hit range when the perk arrow points into the court, else once the ball is level.
         void ButtonFrame()
         {
-            float inFront = Ball.position.z - Human.transform.position.z;
-            if (Human.GetState == TennisPlayer.STATE.THROWING && Ball.rigidbody.velocity.y <= 0f)
-            {
-                Button.Press();
-                Button.Release();
-            }
-            else if (!m_Pressed && Human.AllowedToCharge)
-            {
-                Button.Press();
-                m_Pressed = true;
-            }
-            else if (m_Pressed && Ball.position.z < 0f && inFront < (Mathf.Abs(Human.PerkArrowTarget.x) < 3f ? 2.5f : 0f))
-            {
-                Button.Release();
-                m_Pressed = false;
-            }
+            m_Pressed = ButtonFrame(Human, Button, m_Pressed, true);
             Frames(1);
+        }
+
+        // A human player's scripted button, one frame: a tap at the top of the toss; held while the ball comes,
+        // released in the hit range when aiming and the perk arrow points into the court, else once the ball is
+        // level. Returns whether the button is held.
+        public static bool ButtonFrame(TennisPlayer i_Player, UIButton i_Button, bool i_Pressed, bool i_Aim)
+        {
+            Transform ball = TennisManager.Instance.mBallRef.transform;
+            float side = i_Player.TeamIndex == 1 ? 1f : -1f;
+            float inFront = (ball.position.z - i_Player.transform.position.z) * side;
+            bool arrowIn = i_Aim && Mathf.Abs(((HumanTennisPlayer)i_Player).PerkArrowTarget.x) < 3f;
+            if (i_Player.GetState == TennisPlayer.STATE.THROWING && ball.rigidbody.velocity.y <= 0f)
+            {
+                i_Button.Press();
+                i_Button.Release();
+            }
+            else if (!i_Pressed && i_Player.AllowedToCharge)
+            {
+                i_Button.Press();
+                return true;
+            }
+            else if (i_Pressed && ball.position.z * side < 0f && inFront < (arrowIn ? 2.5f : 0f))
+            {
+                i_Button.Release();
+                return false;
+            }
+            return i_Pressed;
         }
 
         void PlayUntil(System.Func<bool> i_Done, int i_MaxFrames = 3000)
