@@ -5,6 +5,17 @@ namespace Player
 {
     public static class Build
     {
+        /// <summary>Registers the prefab of a screen or a popup where ApplicationManager and PopupManager load it.</summary>
+        public static void RegisterScreen(ApplicationConfig.SCREEN screen, System.Func<GameObject> build)
+        {
+            Host.RegisterPrefab(ApplicationConfig.SCREEN_PATH + screen, build);
+        }
+
+        public static void RegisterPopup(ApplicationConfig.POPUP popup, System.Func<GameObject> build)
+        {
+            Host.RegisterPrefab(ApplicationConfig.POPUP_PATH + popup, build);
+        }
+
         public static GameObject Child(GameObject parent, string path)
         {
             GameObject current = parent;

@@ -8,12 +8,12 @@ namespace Player
     {
         public static void Register()
         {
-            Host.RegisterPrefab(ApplicationConfig.SCREEN_PATH + ApplicationConfig.SCREEN.MainMenuScreen, MainMenu);
-            Host.RegisterPrefab(ApplicationConfig.SCREEN_PATH + ApplicationConfig.SCREEN.CreditScreen, Credits);
-            Host.RegisterPrefab(ApplicationConfig.SCREEN_PATH + ApplicationConfig.SCREEN.TutorialScreen, Tutorial);
+            Build.RegisterScreen(ApplicationConfig.SCREEN.MainMenuScreen, MainMenu);
+            Build.RegisterScreen(ApplicationConfig.SCREEN.CreditScreen, Credits);
+            Build.RegisterScreen(ApplicationConfig.SCREEN.TutorialScreen, Tutorial);
             Host.RegisterPrefab(ApplicationConfig.TRANSITION_PATH + ApplicationConfig.TRANSITION.FadeTransition, Fade);
-            Host.RegisterPrefab(ApplicationConfig.POPUP_PATH + ApplicationConfig.POPUP.OneButtonPopup, OneButton);
-            Host.RegisterPrefab(ApplicationConfig.POPUP_PATH + ApplicationConfig.POPUP.TwoButtonPopup, TwoButton);
+            Build.RegisterPopup(ApplicationConfig.POPUP.OneButtonPopup, OneButton);
+            Build.RegisterPopup(ApplicationConfig.POPUP.TwoButtonPopup, TwoButton);
         }
 
         static GameObject MainMenu()

@@ -12,8 +12,8 @@ namespace Player
         public static void Register()
         {
             Host.RegisterPrefab(TrackCardPath, TrackCardPrefab);
-            Host.RegisterPrefab(ApplicationConfig.SCREEN_PATH + ApplicationConfig.SCREEN.SelectRaceScreen, SelectRace);
-            Host.RegisterPrefab(ApplicationConfig.SCREEN_PATH + ApplicationConfig.SCREEN.CornerSelectScreen, CornerSelect);
+            Build.RegisterScreen(ApplicationConfig.SCREEN.SelectRaceScreen, SelectRace);
+            Build.RegisterScreen(ApplicationConfig.SCREEN.CornerSelectScreen, CornerSelect);
         }
 
         static GameObject TrackCardPrefab()

@@ -14,10 +14,10 @@ namespace Player
 
         public static void Register()
         {
-            Host.RegisterPrefab(ApplicationConfig.SCREEN_PATH + ApplicationConfig.SCREEN.PlayScreen, Sports);
-            Host.RegisterPrefab(ApplicationConfig.SCREEN_PATH + ApplicationConfig.SCREEN.DivisionScreen, Divisions);
-            Host.RegisterPrefab(ApplicationConfig.POPUP_PATH + ApplicationConfig.POPUP.PerkSelectionPopup, PerkSelection);
-            Host.RegisterPrefab(ApplicationConfig.SCREEN_PATH + ApplicationConfig.SCREEN.ShoppingScreen, Shop);
+            Build.RegisterScreen(ApplicationConfig.SCREEN.PlayScreen, Sports);
+            Build.RegisterScreen(ApplicationConfig.SCREEN.DivisionScreen, Divisions);
+            Build.RegisterPopup(ApplicationConfig.POPUP.PerkSelectionPopup, PerkSelection);
+            Build.RegisterScreen(ApplicationConfig.SCREEN.ShoppingScreen, Shop);
         }
 
         static GameObject Sports()

@@ -13,13 +13,13 @@ namespace Player
         public static void Register()
         {
             Host.RegisterPrefab(AthleteModel, AthleteModelPrefab);
-            Host.RegisterPrefab(ApplicationConfig.SCREEN_PATH + ApplicationConfig.SCREEN.DailyRewardsScreen, DailyRewards);
-            Host.RegisterPrefab(ApplicationConfig.SCREEN_PATH + ApplicationConfig.SCREEN.SportsCenterScreen, SportsCenter);
-            Host.RegisterPrefab(ApplicationConfig.SCREEN_PATH + ApplicationConfig.SCREEN.TrainningScreen, Training);
-            Host.RegisterPrefab(ApplicationConfig.SCREEN_PATH + ApplicationConfig.SCREEN.AthleteStatsScreen, Stats);
-            Host.RegisterPrefab(ApplicationConfig.POPUP_PATH + ApplicationConfig.POPUP.AthleteSelectionPopup, AthleteSelection);
-            Host.RegisterPrefab(ApplicationConfig.POPUP_PATH + ApplicationConfig.POPUP.AthleteNamePopup, AthleteName);
-            Host.RegisterPrefab(ApplicationConfig.POPUP_PATH + ApplicationConfig.POPUP.HelpPopup, Help);
+            Build.RegisterScreen(ApplicationConfig.SCREEN.DailyRewardsScreen, DailyRewards);
+            Build.RegisterScreen(ApplicationConfig.SCREEN.SportsCenterScreen, SportsCenter);
+            Build.RegisterScreen(ApplicationConfig.SCREEN.TrainningScreen, Training);
+            Build.RegisterScreen(ApplicationConfig.SCREEN.AthleteStatsScreen, Stats);
+            Build.RegisterPopup(ApplicationConfig.POPUP.AthleteSelectionPopup, AthleteSelection);
+            Build.RegisterPopup(ApplicationConfig.POPUP.AthleteNamePopup, AthleteName);
+            Build.RegisterPopup(ApplicationConfig.POPUP.HelpPopup, Help);
         }
 
         // The managers of the profile and the rank-up popup, on the first scene's persistent object.

@@ -10,13 +10,13 @@ namespace Player
     {
         public static void Register()
         {
-            Host.RegisterPrefab(ApplicationConfig.POPUP_PATH + ApplicationConfig.POPUP.PausePopup, Pause);
-            Host.RegisterPrefab(ApplicationConfig.POPUP_PATH + ApplicationConfig.POPUP.RewardsPopup, Rewards);
-            Host.RegisterPrefab(ApplicationConfig.SCREEN_PATH + ApplicationConfig.SCREEN.ResultTennisScreen, Tennis);
-            // TennisManager loads this one after a two-player match: ResultTennisScreen shows it in its two-player way.
-            Host.RegisterPrefab(ApplicationConfig.SCREEN_PATH + ApplicationConfig.SCREEN.ResultTennisScreenMultiPlayer, TennisMulti);
-            Host.RegisterPrefab(ApplicationConfig.SCREEN_PATH + ApplicationConfig.SCREEN.ResultJetskiScreen, Jetski);
-            Host.RegisterPrefab(ApplicationConfig.SCREEN_PATH + ApplicationConfig.SCREEN.ResultJetskiScreenMultiPlayer, JetskiMulti);
+            Build.RegisterPopup(ApplicationConfig.POPUP.PausePopup, Pause);
+            Build.RegisterPopup(ApplicationConfig.POPUP.RewardsPopup, Rewards);
+            Build.RegisterScreen(ApplicationConfig.SCREEN.ResultTennisScreen, Tennis);
+            // TennisManager loads this one after a two-player match.
+            Build.RegisterScreen(ApplicationConfig.SCREEN.ResultTennisScreenMultiPlayer, TennisMulti);
+            Build.RegisterScreen(ApplicationConfig.SCREEN.ResultJetskiScreen, Jetski);
+            Build.RegisterScreen(ApplicationConfig.SCREEN.ResultJetskiScreenMultiPlayer, JetskiMulti);
         }
 
         static GameObject Pause()

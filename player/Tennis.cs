@@ -19,7 +19,7 @@ namespace Player
             Host.RegisterPrefab(PlayerPrefab, TennisPlayerPrefab);
             Host.RegisterPrefab(BounceFx, () => Fx("FX_BallBounce"));
             Host.RegisterPrefab(WrongBounceFx, WrongBounce);
-            Host.RegisterPrefab(ApplicationConfig.POPUP_PATH + ApplicationConfig.POPUP.TutorialInGame, Tutorial);
+            Build.RegisterPopup(ApplicationConfig.POPUP.TutorialInGame, Tutorial);
         }
 
         // The athlete model's clips that the players play, with their lengths in TennisPlayer.ANIM's order.

@@ -304,30 +304,26 @@ public class PlayerManager : MonoBehaviour
 	#region totals
 	public ulong GetTotalGames(GameplayManager.Game i_Game)
 	{
-		ulong total = 0;
-		foreach (Character character in m_Characters)
-		{
-			total += (i_Game == GameplayManager.Game.Tennis) ? character.Statistics.m_TennisPlayed : character.Statistics.m_JetSkiPlayed;
-		}
-		return total;
+		return Total(i_Stats => (i_Game == GameplayManager.Game.Tennis) ? i_Stats.m_TennisPlayed : i_Stats.m_JetSkiPlayed);
 	}
 
 	public ulong GetTotalWins(GameplayManager.Game i_Game)
 	{
-		ulong total = 0;
-		foreach (Character character in m_Characters)
-		{
-			total += (i_Game == GameplayManager.Game.Tennis) ? character.Statistics.m_TennisWin : character.Statistics.m_JetSkiWin;
-		}
-		return total;
+		return Total(i_Stats => (i_Game == GameplayManager.Game.Tennis) ? i_Stats.m_TennisWin : i_Stats.m_JetSkiWin);
 	}
 
 	public ulong GetTotalTennisPoints()
 	{
+		return Total(i_Stats => i_Stats.m_TennisPoints);
+	}
+
+	// A statistic added up over every athlete.
+	ulong Total(Func<Character.Stats, ulong> i_Stat)
+	{
 		ulong total = 0;
 		foreach (Character character in m_Characters)
 		{
-			total += character.Statistics.m_TennisPoints;
+			total += i_Stat(character.Statistics);
 		}
 		return total;
 	}
