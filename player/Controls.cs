@@ -36,21 +36,43 @@ namespace Player
             if (field != null) field.Text = text;
         }
 
-        // The first active object named NAME, in hierarchy order, that carries a T; null (said) if none or disabled.
+        // The object named NAME carrying a T that a touch would hit, the topmost first; null (said) if none, beneath an
+        // open popup, disabled or with its collider off.
         static T Find<T>(string name, TextWriter output) where T : Component
         {
+            T found = null;
+            int top = -1;
             foreach (GameObject go in Show.ActiveObjects())
             {
-                T found = go.name == name ? go.GetComponent<T>() : null;
-                if (found == null) continue;
-                AutoSpriteControlBase control = found as AutoSpriteControlBase;
-                if (control == null || control.controlState != AutoSpriteControlBase.CONTROL_STATE.DISABLED) return found;
-                output.WriteLine("control " + name + " is disabled");
-                return null;
+                T candidate = go.name == name ? go.GetComponent<T>() : null;
+                int layer = candidate != null ? Layer(go.transform) : -1;
+                if (layer > top) { found = candidate; top = layer; }
             }
-            Missing(name, output);
+            if (found == null) { Missing(name, output); return null; }
+            AutoSpriteControlBase control = found as AutoSpriteControlBase;
+            Collider collider = found.GetComponent<Collider>();
+            if (top < Popups()) output.WriteLine("control " + name + " is beneath a popup");
+            else if (control != null && control.controlState == AutoSpriteControlBase.CONTROL_STATE.DISABLED || collider != null && !collider.enabled)
+                output.WriteLine("control " + name + " is disabled");
+            else return found;
             return null;
         }
+
+        // How high a touch meets the object: the rank-up popup above all, then the open popups (the last opened on
+        // top, the bottom bar level with it), the screen beneath (0).
+        static int Layer(Transform t)
+        {
+            for (; t != null; t = t.parent)
+            {
+                if (t.GetComponent<RankUpPopup>() != null) return int.MaxValue;
+                if (t.GetComponent<BottomBar>() != null) return Popups();
+                BasePopup popup = t.GetComponent<BasePopup>();
+                if (popup != null) return PopupManager.Instance.m_ListPopup.IndexOf(popup) + 1;
+            }
+            return 0;
+        }
+
+        static int Popups() { return PopupManager.Instance != null ? PopupManager.Instance.m_ListPopup.Count : 0; }
 
         static void Missing(string name, TextWriter output) { output.WriteLine("no active control named " + name); }
     }
