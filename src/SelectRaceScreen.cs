@@ -28,6 +28,8 @@ public class SelectRaceScreen : MenuScreen
 	void OnTrackChosen()
 	{
 		PlayButtonSfx();
+		DivisionManager.Instance.SelectDivision(DivisionManager.INDEX_MULTIJOUEUR);
+		DivisionManager.Instance.SelectMatch(m_ScrollList.CurrentItemIndex);
 		ApplicationManager.Instance.LoadScreen(ApplicationConfig.SCREEN.CornerSelectScreen);
 	}
 }

@@ -73,10 +73,8 @@ namespace Tests
         }
 
         // Each player's button as in a single player match; player 2 lets go once the ball is level.
-        [Fact]
-        public void ATwoPlayerMatchEndsOnItsResultScreenWithBothPlayers()
+        static void PlayMatch()
         {
-            StartLevel("Tennis");
             TennisManager tennis = TennisManager.Instance;
             TennisPlayer[] players = { tennis.mPlayer1, tennis.mPlayer2 };
             UIButton[] buttons = { tennis.m_HUD.m_Button1, tennis.m_HUD.m_Button2 };
@@ -86,6 +84,18 @@ namespace Tests
                 for (int i = 0; i < 2; i++) pressed[i] = TennisTests.ButtonFrame(players[i], buttons[i], pressed[i], i == 0);
                 Frames(1);
             }
+        }
+
+        static string Racers()
+        {
+            return string.Join(",", System.Array.ConvertAll(TurboTimeRefManager.Instance.m_CarArray, i_Car => i_Car.m_Visual.m_Visual));
+        }
+
+        [Fact]
+        public void ATwoPlayerMatchEndsOnItsResultScreenWithBothPlayers()
+        {
+            StartLevel("Tennis");
+            PlayMatch();
             string shown = Play("wait 1", "show").Replace("\r", "");
             Assert.Contains("screen: ResultTennisScreenMultiPlayer", shown);
             Assert.Contains("text: Chris\ntext: Fiona\ntext: Chris\ntext: Winner\ntext: Fiona\ntext: Loser", shown);
@@ -100,7 +110,36 @@ namespace Tests
             Assert.Contains("screen: ResultJetskiScreenMultiPlayer", shown);
             foreach (TurboTimeBaseCar car in cars)
                 Assert.Contains("text: " + PlayerManager.Instance.GetCharacter(car.m_Visual.m_Visual).Name + "\ntext: " + MathUtils.FloatTimeToString(car.GetCurrentTime()), shown);
-            Assert.Contains("text: Chris\ntext: Loser\ntext: Fiona\ntext: Winner", shown);
+            Assert.Contains("text: Chris\ntext: Loser\ntext: Fiona\ntext: Loser", shown);
+        }
+
+        [Fact]
+        public void RematchStartsANewTwoPlayerMatchAndNextLandsOnThePlayScreen()
+        {
+            StartLevel("Tennis");
+            PlayMatch();
+            TennisManager first = TennisManager.Instance;
+            Play("wait 1", "click Rematch", "wait 1");
+            Assert.NotSame(first, TennisManager.Instance);
+            Assert.True(TennisManager.Instance.mPlayer2.AmIHuman());
+            PlayMatch();
+            Play("wait 1", "click Next", "wait 1");
+            Assert.IsType<PlayScreen>(ApplicationManager.Instance.CurrentScreen);
+        }
+
+        // Card 2 races other AI racers than card 0; a race completes its match of the two-player division only.
+        [Fact]
+        public void EachCardRacesItsOwnTrackOfTheTwoPlayerDivision()
+        {
+            StartLevel("JetSki");
+            string racers = Racers();
+            Play("press ButtonLowerRight", "press ButtonUpperLeft", "wait 80", "click Next", "wait 1");
+            Character p1 = GameplayManager.Instance.P1Character;
+            Assert.True(p1.HasMatchBeenCompleted(GameplayManager.Game.JetSki, DivisionManager.INDEX_MULTIJOUEUR, 0));
+            Assert.False(p1.HasMatchBeenCompleted(GameplayManager.Game.JetSki, 0, 0));
+            ChooseTwoAthletes("JetSki");
+            Play("click Next", "click Next", "click Card2", "wait 1", "click Confirm", "wait 1");
+            Assert.NotEqual(racers, Racers());
         }
 
         [Fact]
