@@ -53,6 +53,9 @@ namespace Player
             ResultTennisScreenMultiPlayer screen = Build.Screen<ResultTennisScreenMultiPlayer>("ResultTennisScreenMultiPlayer");
             Rows(screen, 2, i => { });
             Players(screen, true);
+            // Its own Rematch and Next handlers are empty: the buttons go to the result screens' common ones.
+            screen.transform.Find("Content/Rematch").GetComponent<UIButton>().methodToInvoke = "IntegrationButton_Retry_OnClick";
+            screen.transform.Find("Content/Next").GetComponent<UIButton>().methodToInvoke = "IntegrationButton_NextQuit_OnClick";
             return screen.gameObject;
         }
 
