@@ -49,7 +49,12 @@ public class ApplicationManager : MonoBehaviour
 		}
 		else if (m_CurrentScreen != null)
 		{
-			m_ScreenPath.Add(m_CurrentScreenId);
+			// A result screen's results go with it: back goes where its own back goes, unless that is the screen loaded.
+			ApplicationConfig.SCREEN previous = m_CurrentScreen is BaseResultScreen ? ApplicationConfig.SCREEN.DivisionScreen : m_CurrentScreenId;
+			if (previous != i_Screen)
+			{
+				m_ScreenPath.Add(previous);
+			}
 		}
 		ChangeScreen(i_Screen);
 	}
@@ -58,7 +63,7 @@ public class ApplicationManager : MonoBehaviour
 	{
 		if (m_ScreenPath.Count == 0)
 		{
-			return;
+			m_ScreenPath.Add(ApplicationConfig.SCREEN.MainMenuScreen);	// after a level or a path reset
 		}
 		ApplicationConfig.SCREEN previous = m_ScreenPath[m_ScreenPath.Count - 1];
 		m_ScreenPath.RemoveAt(m_ScreenPath.Count - 1);

@@ -23,6 +23,12 @@ public class GameGUIButton : HUDGenericGame
 			m_PowerBarControllers[1].Reset();
 		}
 
+		ShowNewMatch();
+		GameplayManager.Instance.m_Restart += ShowNewMatch;	// after TennisManager's Restart
+	}
+
+	void ShowNewMatch()
+	{
 		m_ScoreText.Text = "0 - 0";
 		m_GamesText.Text = string.Format(LocalizationManager.Instance.GetString("id_Tennis_Games"), 0, 0);
 		m_ResultText.Text = string.Empty;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
 // The base of the in-game HUDs: a screen that the level itself holds.
-public class HUDGameScreen : BaseScreen
+public class HUDGameScreen : UIScreen
 {
 }

@@ -26,8 +26,7 @@ public class HUDOneButtonRacing : HUDGenericGame
 	public override void OnButtonRelease(string i_Corner)
 	{
 		Corner lCorner = (Corner) int.Parse(i_Corner);
-		if(int.Parse(i_Corner)!=(int)Corner.UpperLeft)
-			InputManager.Instance.DisableTimer((int)GetAssociatedPlayer(lCorner));
+		InputManager.Instance.DisableTimer((int)GetAssociatedPlayer(lCorner));
 	}
 
 	public override void OnButtonPress(string i_Corner)

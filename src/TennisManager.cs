@@ -342,6 +342,13 @@ public class TennisManager : MonoBehaviour
         mPlayer2.OnQuit();
         GameplayManager.Instance.PlayerGamePerks.Clear();
         m_AudioManager.ChangeBank(FabricManagerExt.Group.UI_GROUP,true,false);
+
+        // The match stops where it is: nothing of it plays on behind the menus
+        Destroy(mBallRef.gameObject);
+        Destroy(mPlayer1.gameObject);
+        Destroy(mPlayer2.gameObject);
+        Destroy(m_TennisCamera.gameObject);
+        Destroy(gameObject);
     }
 
     /**********************************

@@ -67,6 +67,8 @@ public class TurboTimeLevelManager : MonoBehaviour
 	void Awake()
 	{
 		m_Instance = this;
+		GameplayManager.Instance.m_Restart = GameplayManager.Instance.LoadSelectedLevel;	// the level again, from its countdown
+		GameplayManager.Instance.m_OnQuit = OnQuit;
 	}
 
 	void Start()
@@ -121,6 +123,15 @@ public class TurboTimeLevelManager : MonoBehaviour
 	#endregion
 
 	#region Race
+
+	// Left from the pause, as a tennis match is: the perks go, the menus' sounds come back and the race stops.
+	void OnQuit()
+	{
+		GameplayManager.Instance.PlayerGamePerks.Clear();
+		FabricManagerExt.Instance.ChangeBank(FabricManagerExt.Group.UI_GROUP, true, false);
+		Destroy(CameraFollowMultipleTarget.Instance.gameObject);
+		Destroy(gameObject);
+	}
 
 	// 1 for the first: the cars in by their race time, then the others by how far they are (a tie to the lower id).
 	public int GetMyPosition(int i_CarId)

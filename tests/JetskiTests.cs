@@ -138,5 +138,21 @@ namespace Tests
             Assert.Equal(Field(Human, "m_MaxPowerBar"), Human.StoredPower);
             Assert.True(Field(Human, "m_BoostAfterJump") > 0f);
         }
+
+        [Fact]
+        public void PauseRestartsTheRaceFromItsCountdownAndQuitStopsIt()
+        {
+            LoadRace();
+            string shown = Play(Press, "wait 6", "click Pause", "wait 0.5", "click Restart", "wait 1", "show").Replace("\r", "");
+            Assert.Contains("text: 2\ntext: Pos 4/4\ntext: \ntext: \ntext: 0:00.00\n", shown);
+            TurboTimeBaseCar ai = Cars[1];
+            Play(Press, "wait 6", "click Pause", "wait 0.5", "click Quit", "wait 80");
+            Assert.False(ai.HasFinished());
+            Assert.IsType<DivisionScreen>(ApplicationManager.Instance.CurrentScreen);
+            Assert.Equal(FabricManagerExt.Group.UI_GROUP, FabricManagerExt.Instance.LoadedBank);
+            Assert.Equal(0UL, GameplayManager.Instance.P1Character.Statistics.m_JetSkiPlayed);
+            Assert.DoesNotContain("RewardsPopup", Log.ToString());
+            Assert.Equal(0, Host.ErrorCount);
+        }
     }
 }

@@ -114,14 +114,15 @@ namespace Tests
             manager.LoadPreviousScreen();
             Assert.IsType<DailyRewardsScreen>(manager.CurrentScreen);
             manager.LoadPreviousScreen();
-            Assert.IsType<DailyRewardsScreen>(manager.CurrentScreen);
+            Assert.IsType<MainMenuScreen>(manager.CurrentScreen);
 
             manager.LoadScreen(ApplicationConfig.SCREEN.CreditScreen);
             manager.ScreenPathResetScreen = ApplicationConfig.SCREEN.CreditScreen;
             manager.LoadScreen(ApplicationConfig.SCREEN.TutorialScreen);
             manager.LoadPreviousScreen();
-            manager.LoadPreviousScreen();
             Assert.IsType<CreditScreen>(manager.CurrentScreen);
+            manager.LoadPreviousScreen();
+            Assert.IsType<MainMenuScreen>(manager.CurrentScreen);
         }
 
         [Fact]

@@ -132,5 +132,19 @@ namespace Tests
             Assert.True(p2.HasFinished());
             Assert.Contains("button: ButtonLowerRight (disabled)\nbutton: ButtonUpperLeft\n", shown.Replace("\r", ""));
         }
+
+        // After a pause both racers let go; a release on the upper left still ends that racer's press.
+        [Fact]
+        public void APauseReleasesBothRacersButtons()
+        {
+            StartLevel("JetSki");
+            InputManager.Controls p1 = InputManager.Instance.GetControls(0), p2 = InputManager.Instance.GetControls(1);
+            Play("press ButtonLowerRight", "press ButtonUpperLeft", "wait 5", "click Pause", "wait 0.5", "click Resume", "wait 1");
+            Assert.False(p1.IsPressed || p2.IsPressed);
+            Play("press ButtonUpperLeft", "wait 1");
+            Assert.True(p2.IsPressed);
+            Play("release ButtonUpperLeft");
+            Assert.False(p2.IsPressed);
+        }
     }
 }

@@ -99,6 +99,27 @@ namespace Tests
             Assert.Contains("text: Emma\ntext: 0:58.00\ntext: Alex\ntext: 0:59.50\ntext: Ivan\ntext: 1:00.00\ntext: Jack\ntext: 1:01.00\ntext: Alex\ntext: Loser\ntext: Emma\ntext: Winner", Shown(Play("wait 1", "show")));
         }
 
+        // Stats then back, next then back, training then back and back: never the result screen again.
+        [Fact]
+        public void BackAfterAResultScreenGoesWhereItsOwnBackGoesThenToTheMainMenu()
+        {
+            Finish(GameplayManager.Game.Tennis, false, false);
+            System.Func<string, AbstractScreen> back = i_Button =>
+            {
+                Gameplay.AddResultScreenCharacter(new Info(Visual.OppBoy1, 26, 6, 3));
+                Gameplay.AddResultScreenCharacter(new Info(Visual.Boy, 17, 4, 1));
+                ApplicationManager.Instance.LoadScreen(ApplicationConfig.SCREEN.ResultTennisScreen);
+                Play("wait 1", "click " + i_Button, "wait 1", "click Back", "wait 1");
+                return ApplicationManager.Instance.CurrentScreen;
+            };
+            Assert.IsType<DivisionScreen>(back("Stats"));
+            Assert.IsNotAssignableFrom<BaseResultScreen>(back("Next"));
+            Assert.IsType<SportsCenterScreen>(back("Training"));
+            Play("key Escape", "wait 1");
+            Assert.IsType<MainMenuScreen>(ApplicationManager.Instance.CurrentScreen);
+            Assert.Equal(0, Host.ErrorCount);
+        }
+
         [Fact]
         public void PauseStopsTimeUntilResumedAndRestartsOrQuitsThroughTheLevel()
         {

@@ -184,7 +184,7 @@ namespace Tests
         {
             StartMatch();
             Score.GainPoint(2);
-            Play("click Pause", "wait 0.5", "click Restart", "wait 0.5");
+            Assert.Contains("text: 0 - 0\n", Play("key Escape", "wait 0.5", "click Restart", "wait 0.5", "show").Replace("\r", ""));
             Assert.Equal(0, Score.GetScore_Point(2));
             Assert.Equal(1f, Time.timeScale);
             ServeWithTheButton();
@@ -208,6 +208,21 @@ namespace Tests
             GameplayManager.Instance.m_OnQuit();
             Assert.Equal(FabricManagerExt.Group.UI_GROUP, FabricManagerExt.Instance.LoadedBank);
             Assert.Null(Human.transform.Find("Boy"));
+        }
+
+        [Fact]
+        public void QuitDuringTheOpponentsServeStopsTheMatch()
+        {
+            StartMatch();
+            ServeOut();
+            Frames(60);
+            for (int i = 0; i < 4; i++) Score.GainPoint(2);
+            for (int i = 0; i < 600 && Manager.mPlayer2.GetState != TennisPlayer.STATE.THROWING; i++) Frames(1);
+            Play("click Pause", "wait 0.5", "click Quit", "wait 120");
+            Assert.IsType<DivisionScreen>(ApplicationManager.Instance.CurrentScreen);
+            Assert.Equal(0UL, GameplayManager.Instance.P1Character.Statistics.m_TennisPlayed);
+            Assert.Empty(GameplayManager.Instance.ResultScreenInfoList);
+            Assert.Equal(0, Host.ErrorCount);
         }
 
         [Fact]
