@@ -193,8 +193,7 @@ public class HUDOneButtonRacing : HUDGenericGame
         {
             if (m_Player.IsRacing && m_EnableTiemr)
             {
-                if (!m_Player.HasFinished() || (GameplayManager.Instance.Mode == GameplayManager.GameplayMode.MultiPlayer && !TurboTimeRefManager.Instance.m_CarArray[1].HasFinished()))
-                    m_Timer.Text = MathUtils.FloatTimeToString(m_Player.GetCurrentTime());
+                m_Timer.Text = MathUtils.FloatTimeToString(m_Player.GetCurrentTime());
             }
         }
         else

@@ -6,7 +6,7 @@ using UnityEngine;
 // ends the race won or lost. The human and AI cars decide when to speed up and how long to hold a trick.
 public class TurboTimeBaseCar : MonoBehaviour
 {
-	enum State { Waiting, Racing, Win, Lose }
+	enum State { Waiting, Racing, Crossed, Win, Lose }
 
 	const string RAMP_TAG = "Ramp";
 
@@ -102,7 +102,7 @@ public class TurboTimeBaseCar : MonoBehaviour
 
 	public bool HasFinished()
 	{
-		return( m_State == State.Win || m_State == State.Lose );
+		return( m_State > State.Racing );
 	}
 
 	public float GetCurrentTime()
@@ -138,6 +138,16 @@ public class TurboTimeBaseCar : MonoBehaviour
 		{
 		case State.Racing:
 			Race( dt );
+			break;
+		case State.Crossed:		// won or lost once the cars that crossed the line in the same step have their time
+			m_State = State.Lose;
+			if( TurboTimeLevelManager.Instance.GetMyPosition( m_CarId ) == 1 )
+			{
+				m_State = State.Win;
+				EnterWin();
+			}
+			else
+				EnterLose();
 			break;
 		case State.Win:
 			UpdateWin();
@@ -194,6 +204,7 @@ public class TurboTimeBaseCar : MonoBehaviour
 	public void SetNewTier()
 	{
 		m_BoostAfterJump += m_TierBoost;
+		m_CurrentSpeed += m_TierBoost;
 	}
 
 	void Race( float dt )
@@ -267,14 +278,7 @@ public class TurboTimeBaseCar : MonoBehaviour
 		}
 
 		m_WholeRaceTime = lLineTime;
-		m_State = State.Lose;
-		if( TurboTimeLevelManager.Instance.GetMyPosition( m_CarId ) == 1 )
-		{
-			m_State = State.Win;
-			EnterWin();
-		}
-		else
-			EnterLose();
+		m_State = State.Crossed;
 	}
 
 	// After the finish line, the car slows down to a stop.

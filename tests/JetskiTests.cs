@@ -14,9 +14,14 @@ namespace Tests
         static TurboTimeBaseCar[] Cars { get { return TurboTimeRefManager.Instance.m_CarArray; } }
         static TurboTimeBaseCar Human { get { return Cars[0]; } }
 
+        static FieldInfo Info(string name)
+        {
+            return typeof(TurboTimeBaseCar).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+        }
+
         static float Field(TurboTimeBaseCar car, string name)
         {
-            return (float)typeof(TurboTimeBaseCar).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(car);
+            return (float)Info(name).GetValue(car);
         }
 
         static void FramesWhile(Func<bool> condition)
@@ -72,6 +77,25 @@ namespace Tests
             Assert.Equal(Human.GetCurrentTime(), stats.m_JetSkiDivTime[0].m_MatchTime[0]);
             Assert.True(GameplayManager.Instance.PlayerHasWon);
             Assert.Contains("RewardsPopup", Log.ToString());
+        }
+
+        // Every car crosses the line in the same step, in the order opposite to their update order (the human car's first).
+        [Fact]
+        public void TheFirstCarAcrossTheLineWinsWhateverTheOrderTheCarsAreUpdatedIn()
+        {
+            LoadRace();
+            Play(Press, "wait 4");
+            for (int i = 0; i < Cars.Length; i++)
+            {
+                Info("m_CurrentLap").SetValue(Cars[i], 3);
+                Info("m_SplineDistance").SetValue(Cars[i], TurboTimeRefManager.Instance.m_Spline.Length - 0.1f + 0.02f * i);
+                Info("m_CurrentSpeed").SetValue(Cars[i], 20f);
+            }
+            string shown = Play("wait 5", "show");
+            Assert.Equal(Cars.Reverse().Select(car => car.m_Visual.m_Visual), GameplayManager.Instance.ResultScreenInfoList.Select(r => r.m_Visual));
+            Assert.Contains("text: Loser", shown);
+            Assert.False(GameplayManager.Instance.PlayerHasWon);
+            Assert.Equal(0UL, GameplayManager.Instance.P1Character.Statistics.m_JetSkiWin);
         }
 
         [Fact]
@@ -131,12 +155,15 @@ namespace Tests
         }
 
         [Fact]
-        public void KickstartStartsWithAFullMomentumBarAndItsTierBoost()
+        public void KickstartStartsTheRaceFasterWithAFullMomentumBar()
         {
+            LoadRace();
+            Play(Press, "wait 5");
+            float without = Human.ComputedPosition;
             LoadRace(PlayerManager.Perks.kickstart);
-            Frames(2);
+            Play(Press, "wait 5");
             Assert.Equal(Field(Human, "m_MaxPowerBar"), Human.StoredPower);
-            Assert.True(Field(Human, "m_BoostAfterJump") > 0f);
+            Assert.True(Human.ComputedPosition > without);
         }
     }
 }
