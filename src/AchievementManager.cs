@@ -98,26 +98,42 @@ public class AchievementManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Writes the number of achievements, then the state of each in config order.
+    /// Writes the number of achievements, then the state of each in config order after its length in bytes.
     /// </summary>
     public void SaveData(BinaryWriter ao_OutputStream)
     {
         DravatroSerializer<int>.Write(ao_OutputStream, m_Achievements.Count);
         foreach (BaseAchievement l_Achievement in m_Achievements)
         {
-            l_Achievement.SaveData(ao_OutputStream);
+            MemoryStream l_State = new MemoryStream();
+            l_Achievement.SaveData(new BinaryWriter(l_State));
+            DravatroSerializer<int>.Write(ao_OutputStream, (int)l_State.Length);
+            ao_OutputStream.Write(l_State.ToArray());
         }
     }
 
+    /// <summary>
+    /// Each saved state goes back to the achievement of the id it starts with; one whose achievement is gone is left out.
+    /// </summary>
     public void LoadData(BinaryReader ao_InputStream)
     {
         ResetData();
 
         int l_Count = 0;
         DravatroSerializer<int>.Read(ao_InputStream, ref l_Count);
-        for (int i = 0; i < l_Count && i < m_Achievements.Count; i++)
+        for (int i = 0; i < l_Count; i++)
         {
-            m_Achievements[i].LoadData(ao_InputStream);
+            int l_Length = 0;
+            DravatroSerializer<int>.Read(ao_InputStream, ref l_Length);
+            BinaryReader l_State = new BinaryReader(new MemoryStream(ao_InputStream.ReadBytes(l_Length)));
+            int l_ID = 0;
+            DravatroSerializer<int>.Read(l_State, ref l_ID);
+            BaseAchievement l_Achievement = m_Achievements.Find(i_Achievement => i_Achievement.AchievementID == l_ID);
+            if (l_Achievement != null)
+            {
+                l_State.BaseStream.Position = 0;
+                l_Achievement.LoadData(l_State);
+            }
         }
     }
     #endregion Save / Load

@@ -17,7 +17,7 @@ public class AthleteStatsScreen : MenuScreen
 		}
 		Character.Stats stats = athlete.Statistics;
 		m_Name.Text = athlete.Name + " - " + athlete.GetCurrentRankClassText();
-		m_Tennis.Text = GameplayManager.Game.Tennis + ": " + stats.m_TennisWin + "/" + stats.m_TennisPlayed + ", " + stats.m_TennisPoints + " - " + stats.m_TennisPointsAgainst + ", " + stats.m_TennisAce;
-		m_JetSki.Text = GameplayManager.Game.JetSki + ": " + stats.m_JetSkiWin + "/" + stats.m_JetSkiPlayed;
+		m_Tennis.Text = LocalizationManager.Instance.GetString("id_Game_Tennis") + ": " + stats.m_TennisWin + "/" + stats.m_TennisPlayed + ", " + stats.m_TennisPoints + " - " + stats.m_TennisPointsAgainst + ", " + stats.m_TennisAce;
+		m_JetSki.Text = LocalizationManager.Instance.GetString("id_Game_JetSki") + ": " + stats.m_JetSkiWin + "/" + stats.m_JetSkiPlayed;
 	}
 }

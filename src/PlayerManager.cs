@@ -229,6 +229,12 @@ public class PlayerManager : MonoBehaviour
 	#region coins and perks
 	public void AddCoins(int i_Coins)
 	{
+		// The coins given on the reward screen while today's reward is on offer collect it: today counts in the streak.
+		if (ApplicationManager.Instance.CurrentScreen is DailyRewardsScreen && PlayToday())
+		{
+			m_ConsecutivePlay = (sbyte)Mathf.Min(m_ConsecutivePlay + 1, sbyte.MaxValue);
+			m_LastDayPlayed = DateTime.Today;
+		}
 		m_Coins += (ulong)i_Coins;
 		m_TotalCoinsEarned += (ulong)i_Coins;
 		Messenger.Broadcast(BottomBar.PLAYER_COINS_UPDATED);
@@ -273,8 +279,8 @@ public class PlayerManager : MonoBehaviour
 		m_CoinsInPool = i_CoinsInPool;
 	}
 
-	// Counts today in the daily streak: the day after the last one played goes on with it, a later day starts it
-	// again. True when today's reward is still to collect (the first time the game starts today).
+	// True while today's reward is still to collect; the daily streak (the days collected in a row) goes on when
+	// the last day collected is yesterday, else it starts again.
 	public bool PlayToday()
 	{
 		DateTime today = DateTime.Today;
@@ -282,8 +288,7 @@ public class PlayerManager : MonoBehaviour
 		{
 			return false;
 		}
-		m_ConsecutivePlay = (m_LastDayPlayed.Date == today.AddDays(-1)) ? (sbyte)Mathf.Min(m_ConsecutivePlay + 1, sbyte.MaxValue) : (sbyte)0;
-		m_LastDayPlayed = today;
+		m_ConsecutivePlay = (m_LastDayPlayed.Date == today.AddDays(-1)) ? m_ConsecutivePlay : (sbyte)0;
 		return true;
 	}
 

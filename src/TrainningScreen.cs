@@ -21,7 +21,7 @@ public class TrainningScreen : MenuScreen
 		foreach (TrainingPack pack in m_Packs)
 		{
 			TrainingSession session = pack.m_Session;
-			pack.m_Text.Text = "+" + session.m_Boost + " " + session.m_Type + " " + session.m_Cost + "^ " + new System.TimeSpan(session.m_Hours, session.m_Minutes, session.m_Seconds);
+			pack.m_Text.Text = "+" + session.m_Boost + " " + SkillName(session.m_Type) + " " + session.m_Cost + "^ " + new System.TimeSpan(session.m_Hours, session.m_Minutes, session.m_Seconds);
 		}
 		Messenger.AddListener(Character.TRAINING_ENDED, OnTrainingEnded);
 	}
@@ -42,18 +42,24 @@ public class TrainningScreen : MenuScreen
 			m_Skills.Text = string.Empty;
 			return;
 		}
-		m_Skills.Text = athlete.Name + ": " + Character.CharacterSkills.Strength + " " + athlete.GetStrenghtValue() + "/" + athlete.StrengthMax
-			+ ", " + Character.CharacterSkills.Dexterity + " " + athlete.GetDexterityValue() + "/" + athlete.DexterityMax
-			+ ", " + Character.CharacterSkills.Speed + " " + athlete.GetSpeedvalue() + "/" + athlete.SpeedMax;
+		m_Skills.Text = athlete.Name + ": " + SkillName(Character.CharacterSkills.Strength) + " " + athlete.GetStrenghtValue() + "/" + athlete.StrengthMax
+			+ ", " + SkillName(Character.CharacterSkills.Dexterity) + " " + athlete.GetDexterityValue() + "/" + athlete.DexterityMax
+			+ ", " + SkillName(Character.CharacterSkills.Speed) + " " + athlete.GetSpeedvalue() + "/" + athlete.SpeedMax;
 		if (athlete.State == Character.CharacterState.Training)
 		{
 			System.TimeSpan left = athlete.TrainingEndTime - System.DateTime.Now;
-			m_Status.Text = athlete.Training.m_Type + " " + new System.TimeSpan(left.Hours, left.Minutes, Mathf.Max(left.Seconds, 0)) + " " + athlete.Training.m_SkipCost + "^";
+			m_Status.Text = SkillName(athlete.Training.m_Type) + " " + new System.TimeSpan(left.Hours, left.Minutes, Mathf.Max(left.Seconds, 0)) + " " + athlete.Training.m_SkipCost + "^";
 		}
 		else
 		{
 			m_Status.Text = (m_CurrentPack != null) ? m_CurrentPack.m_Text.Text : string.Empty;
 		}
+	}
+
+	// A skill's name from the language sheet.
+	static string SkillName(Character.CharacterSkills i_Skill)
+	{
+		return LocalizationManager.Instance.GetString("id_Skill_" + i_Skill);
 	}
 
 	// A pack's button passes its index.

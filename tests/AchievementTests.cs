@@ -96,7 +96,7 @@ namespace Tests
         }
 
         [Fact]
-        public void UnlocksAndCountsSurviveSaveAndLoad()
+        public void UnlocksAndCountsSurviveSaveAndLoadEachToItsOwnAchievementWhenTheConfigLostOne()
         {
             Start();
             Notify(ITEM.FACEBOOK, GROUP.GENERAL);
@@ -104,7 +104,10 @@ namespace Tests
             ProfileManager.Instance.SaveAllFiles();
 
             Host.Reset();
-            Start();
+            File.WriteAllText(Path.Combine(SaveFolder, "Achievements.xml"), Regex.Replace(File.ReadAllText(Path.Combine(Resources.Folder,
+                "Achievements.xml")), "<achievement id=\"1\">.*?</achievement>", "", RegexOptions.Singleline));
+            Boot();
+            FromResources(SaveFolder, () => { Frames(1); return 0; });
             Notify(ITEM.FACEBOOK, GROUP.GENERAL);
             Notify(ITEM.TENNIS_ACES, GROUP.TENNIS, 29);
             Assert.Equal(1, Logged("Achievement unlocked: Social athlete"));

@@ -12,6 +12,7 @@ namespace Tests
     public abstract class HostTest : IDisposable
     {
         protected readonly StringWriter Log = new StringWriter();
+        static readonly string GameResources = Resources.Folder;
         protected readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "obs-tests-" + Guid.NewGuid().ToString("N"));
 
         protected HostTest()
@@ -46,6 +47,7 @@ namespace Tests
         {
             Host.Reset();
             Host.Out = Console.Out;
+            Resources.Folder = GameResources;
             if (Directory.Exists(SaveFolder)) Directory.Delete(SaveFolder, true);
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -49,9 +50,10 @@ namespace Tests
         }
 
         [Fact]
-        public void TheDailyRewardIsCollectedOnceADay()
+        public void TheDailyRewardStaysOnOfferUntilItIsCollectedOnceADay()
         {
             StartGame();
+            Restart();
             Assert.IsType<DailyRewardsScreen>(ApplicationManager.Instance.CurrentScreen);
             string shown = Play("show");
             Assert.Contains("text: 0001000", shown);
@@ -62,6 +64,7 @@ namespace Tests
             Restart();
             Assert.IsType<MainMenuScreen>(ApplicationManager.Instance.CurrentScreen);
             Assert.Equal(1050UL, Players.Coins);
+            Assert.Equal(1, Players.ConsecutivePlay);
         }
 
         [Fact]
@@ -71,13 +74,11 @@ namespace Tests
             DateTime today = DateTime.Today;
             Players.SetPlayerInfo(2, today.AddDays(-1), 0, 0, 0);
             Assert.True(Players.PlayToday());
-            Assert.Equal(3, Players.ConsecutivePlay);
-            Assert.False(Players.PlayToday());
-            Assert.Equal(3, Players.ConsecutivePlay);
+            Assert.Equal(2, Players.ConsecutivePlay);
             Players.SetPlayerInfo(3, today.AddDays(-2), 0, 0, 0);
             Assert.True(Players.PlayToday());
             Assert.Equal(0, Players.ConsecutivePlay);
-            Assert.Equal(today, Players.LastDayPlayed);
+            Assert.Equal(today.AddDays(-2), Players.LastDayPlayed);
         }
 
         [Fact]
@@ -98,6 +99,22 @@ namespace Tests
             Assert.Contains("text: Ace ranked up from Hobbyist to Amateur!", shown);
             Assert.Contains("text: Amateur", Play("wait 6", "show"));
             Assert.Equal(900UL, Players.Coins);
+        }
+
+        [Fact]
+        public void TheTrainingAndStatsScreensShowTheWordsOfTheLanguageSheet()
+        {
+            string sheet = Path.Combine(SaveFolder, "Languages", "EN_0.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(sheet));
+            File.WriteAllText(sheet, File.ReadAllText(Path.Combine(Resources.Folder, "Languages", "EN_0.xml")).Replace(">Strength<", ">Force<").Replace(">Jet-ski<", ">Scooter<"));
+            Resources.Folder = SaveFolder;
+            StartGame();
+            Play("click Day1", "wait 0.5", "click Button", "wait 1", "click SportsCenter", "wait 1", "click Athlete", "wait 0.5", "click Athlete0", "wait 0.5", "type Name Ace", "click Create", "wait 0.5");
+            string shown = Play("click Training", "wait 1", "click Pack0", "click Start", "wait 0.5", "show");
+            Assert.Contains("text: +1 Force 50^ 00:05:00", shown);
+            Assert.Contains("text: Ace: Force ", shown);
+            Assert.Contains("text: Force 00:04:", shown);
+            Assert.Contains("text: Scooter: 0/0", Play("click Stats", "wait 1", "show"));
         }
 
         [Fact]
