@@ -38,11 +38,6 @@ public class PowerBarController : MonoBehaviour
 		}
 	}
 
-	public PowerLvlType Tier
-	{
-		get { return m_Tier; }
-	}
-
 	public bool IsNewTier
 	{
 		get { return m_IsNewTier; }

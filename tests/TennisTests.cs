@@ -306,17 +306,9 @@ namespace Tests
             PlayUntil(() => Human.AllowedToCharge);
             Button.Press();
             Frames(40);
-            PowerBarController bar = Manager.m_HUD.PowerBarControllers[0];
             Assert.Equal(0.33f, Human.Power);
             Assert.Equal(PowerBarController.PowerLvlType.Pwr1, Human.PowerLevel);
-            Assert.Equal(PowerBarController.PowerLvlType.Pwr1, bar.Tier);
             Assert.Contains("obs_mb_charge", Log.ToString());
-
-            bar.LockBarAt(1f);
-            float[] powers = { 0.2f, 0.5f, 0.8f, 1f };
-            Assert.Equal(new[] { 0, 1, 2, 3 }, powers.Select(p => { bar.Power = p; return (int)bar.Tier; }));
-            bar.LockBarAt(0.66f);
-            Assert.Equal(PowerBarController.PowerLvlType.Pwr2, bar.Tier);
         }
 
         [Fact]

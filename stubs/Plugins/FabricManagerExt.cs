@@ -24,7 +24,6 @@ public class FabricManagerExt : MonoBehaviour
     readonly HashSet<SoundType> m_Muted = new HashSet<SoundType>();
     public Group LoadedBank { get; private set; }
     public SoundEvent Music { get; private set; }
-    public bool IsMuted(SoundType i_Type) { return m_Muted.Contains(i_Type); }
 
     void Awake() { Instance = this; }
 

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
     public sealed class AnimationEvent
     {
@@ -78,9 +78,6 @@ namespace UnityEngine
             if (!state.m_Playing) { state.m_Playing = true; state.time = 0f; }
             return true;
         }
-        public void CrossFade(string animation, float fadeLength = 0.3f) { Play(animation); }
-        public void Stop() { foreach (AnimationState s in m_States) { s.m_Playing = false; s.time = 0f; } }
-        public void Stop(string name) { AnimationState s = this[name]; s.m_Playing = false; s.time = 0f; }
 
         static void Step()
         {

@@ -39,13 +39,11 @@ namespace UnityEngine
         static bool s_NextMouse;
         static readonly HashSet<KeyCode> s_NextKeys = new HashSet<KeyCode>();
         internal static string s_PendingLevel;
-        internal static float s_LevelLoadTime;
 
         /// <summary>Where Debug writes; standard output unless a test sets another writer.</summary>
         public static TextWriter Out = Console.Out;
         /// <summary>How many errors (LogError, exceptions in scripts) were logged.</summary>
         public static int ErrorCount;
-        public static bool QuitRequested;
         internal static bool BuildingAsset { get { return s_AssetDepth > 0; } }
 
         #region Registration (the host program)
@@ -59,7 +57,6 @@ namespace UnityEngine
         public static void AddFixedSystem(Action step) { s_FixedSystems.Add(step); }
         public static void AddFrameSystem(Action step) { s_FrameSystems.Add(step); }
         internal static int SceneIndex(string name) { return s_SceneOrder.IndexOf(name); }
-        internal static string SceneName(int index) { return index >= 0 && index < s_SceneOrder.Count ? s_SceneOrder[index] : ""; }
         #endregion
 
         #region Frames and input
@@ -78,7 +75,6 @@ namespace UnityEngine
         }
 
         public static void SetMouse(bool pressed) { s_NextMouse = pressed; }
-        public static bool MouseState { get { return s_NextMouse; } }
         /// <summary>The key is down during the next frame only.</summary>
         public static void PressKey(KeyCode key) { s_NextKeys.Add(key); }
 
@@ -89,7 +85,6 @@ namespace UnityEngine
             {
                 Time.frameCount++;
                 Time.unscaledDeltaTime = dt;
-                Time.realtimeSinceStartup += dt;
                 Time.deltaTime = dt * Time.timeScale;
                 Time.time += Time.deltaTime;
                 Input.s_MousePrev = Input.s_Mouse;
@@ -105,7 +100,6 @@ namespace UnityEngine
                 while (Time.fixedDeltaTime > 0 && s_FixedAccumulator >= Time.fixedDeltaTime)
                 {
                     s_FixedAccumulator -= Time.fixedDeltaTime;
-                    Time.fixedTime += Time.fixedDeltaTime;
                     Time.deltaTime = Time.fixedDeltaTime;
                     foreach (MonoBehaviour b in Live()) if (b.m_Started && b.isActiveAndEnabled) Call(b, "FixedUpdate", null);
                     foreach (Action s in s_FixedSystems) s();
@@ -183,7 +177,6 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour b in Live()) if (b.isActiveAndEnabled) Call(b, "OnApplicationPause", true);
             foreach (MonoBehaviour b in Live()) if (b.isActiveAndEnabled) Call(b, "OnApplicationQuit", null);
-            QuitRequested = true;
         }
 
         /// <summary>For tests: destroys every object and starts time and input again.</summary>
@@ -200,7 +193,7 @@ namespace UnityEngine
             s_PendingAwake.Clear();
             Resources.Clear();
             Time.frameCount = 0;
-            Time.time = Time.realtimeSinceStartup = Time.fixedTime = 0f;
+            Time.time = 0f;
             Time.deltaTime = Time.unscaledDeltaTime = 0f;
             Time.timeScale = 1f;
             s_FixedAccumulator = 0f;
@@ -210,7 +203,6 @@ namespace UnityEngine
             Input.s_KeysPrev.Clear();
             Input.acceleration = Vector3.zero;
             ErrorCount = 0;
-            QuitRequested = false;
             Application.loadedLevelName = "";
         }
         #endregion
@@ -236,7 +228,6 @@ namespace UnityEngine
             foreach (GameObject go in new List<GameObject>(s_Objects))
                 if (!go.m_Destroyed && go.transform.parent == null && !go.m_DontDestroyOnLoad) DestroyNow(go);
             Application.loadedLevelName = name;
-            s_LevelLoadTime = Time.time;
             Build(build);
             int index = SceneIndex(name);
             foreach (MonoBehaviour b in Live()) if (b.isActiveAndEnabled) Call(b, "OnLevelWasLoaded", index);
@@ -297,16 +288,6 @@ namespace UnityEngine
             {
                 Camera c = (Camera)o;
                 if (c.enabled && c.gameObject.tag == "MainCamera") return c;
-            }
-            return null;
-        }
-
-        internal static Type FindType(string name)
-        {
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type t = a.GetType(name);
-                if (t != null) return t;
             }
             return null;
         }

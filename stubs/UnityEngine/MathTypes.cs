@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's math and value types (Vector2/3/4, Quaternion, Mathf, Color, Rect, Bounds,
+// Stand-in for the Unity engine's math and value types (Vector2/3/4, Quaternion, Mathf, Color, Bounds,
 // LayerMask, Random): plain implementations of the members the game calls.
 using System;
 using System.Collections.Generic;
@@ -9,24 +9,12 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public static Vector2 one { get { return new Vector2(1, 1); } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
         public float sqrMagnitude { get { return x * x + y * y; } }
-        public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
         public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
-        public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
-        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
         public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 1e-10f; }
         public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
-        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public override bool Equals(object o) { return o is Vector2 && this == (Vector2)o; }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
         public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
@@ -36,7 +24,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
         public float this[int i]
         {
             get { return i == 0 ? x : i == 1 ? y : z; }
@@ -45,34 +32,22 @@ namespace UnityEngine
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-        public static Vector3 down { get { return new Vector3(0, -1, 0); } }
         public static Vector3 right { get { return new Vector3(1, 0, 0); } }
-        public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
         public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-        public static Vector3 back { get { return new Vector3(0, 0, -1); } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
         public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
         public void Normalize() { this = normalized; }
-        public void Set(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
         public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-        public static Vector3 Project(Vector3 v, Vector3 n) { float d = Dot(n, n); return d < 1e-10f ? zero : n * (Dot(v, n) / d); }
-        public static Vector3 Reflect(Vector3 v, Vector3 n) { return v - n * (2f * Dot(v, n)); }
         public static float Angle(Vector3 a, Vector3 b)
         {
             float d = a.magnitude * b.magnitude;
             return d < 1e-10f ? 0 : Mathf.Acos(Mathf.Clamp(Dot(a, b) / d, -1f, 1f)) * Mathf.Rad2Deg;
         }
-        public static Vector3 MoveTowards(Vector3 a, Vector3 b, float maxDelta)
-        {
-            Vector3 d = b - a; float m = d.magnitude;
-            return (m <= maxDelta || m < 1e-6f) ? b : a + d / m * maxDelta;
-        }
-        public static Vector3 ClampMagnitude(Vector3 v, float max) { return v.sqrMagnitude > max * max ? v.normalized * max : v; }
         public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
         public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)); }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -92,7 +67,6 @@ namespace UnityEngine
     {
         public float x, y, z, w;
         public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-        public static Vector4 zero { get { return new Vector4(0, 0, 0, 0); } }
         public static Vector4 one { get { return new Vector4(1, 1, 1, 1); } }
         public static bool operator ==(Vector4 a, Vector4 b) { return a.x == b.x && a.y == b.y && a.z == b.z && a.w == b.w; }
         public static bool operator !=(Vector4 a, Vector4 b) { return !(a == b); }
@@ -203,29 +177,6 @@ namespace UnityEngine
 
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
         public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return (float)Math.Acos(d) * 2f * Mathf.Rad2Deg;
-        }
-
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            float d = Dot(a, b);
-            if (d < 0) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); d = -d; }
-            if (d > 0.9995f)
-                return new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).Normalized();
-            float th = (float)Math.Acos(d), s = (float)Math.Sin(th);
-            float wa = (float)Math.Sin((1 - t) * th) / s, wb = (float)Math.Sin(t * th) / s;
-            return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-        }
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return Slerp(a, b, t); }
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegrees)
-        {
-            float angle = Angle(from, to);
-            return angle < 1e-4f ? to : Slerp(from, to, Math.Min(1f, maxDegrees / angle));
-        }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
@@ -255,8 +206,6 @@ namespace UnityEngine
         public const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
-        public const float Infinity = float.PositiveInfinity;
-        public const float Epsilon = float.Epsilon;
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Tan(float f) { return (float)Math.Tan(f); }
@@ -266,10 +215,7 @@ namespace UnityEngine
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-        public static float Exp(float f) { return (float)Math.Exp(f); }
         public static float Log(float f) { return (float)Math.Log(f); }
-        public static float Log(float f, float b) { return (float)Math.Log(f, b); }
-        public static float Log10(float f) { return (float)Math.Log10(f); }
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int v) { return Math.Abs(v); }
         public static float Min(float a, float b) { return a < b ? a : b; }
@@ -283,19 +229,11 @@ namespace UnityEngine
         public static int Clamp(int v, int min, int max) { return v < min ? min : (v > max ? max : v); }
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-        public static float InverseLerp(float a, float b, float v) { return a == b ? 0f : Clamp01((v - a) / (b - a)); }
         public static float MoveTowards(float c, float t, float d) { return Math.Abs(t - c) <= d ? t : c + Sign(t - c) * d; }
-        public static float SmoothStep(float a, float b, float t) { t = Clamp01(t); t = -2f * t * t * t + 3f * t * t; return b * t + a * (1f - t); }
         public static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length); }
         public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Math.Abs(t - length); }
-        public static float DeltaAngle(float a, float b) { float d = Repeat(b - a, 360f); return d > 180f ? d - 360f : d; }
-        public static float Floor(float f) { return (float)Math.Floor(f); }
-        public static float Ceil(float f) { return (float)Math.Ceiling(f); }
-        public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-        public static bool Approximately(float a, float b) { return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1e-5f); }
     }
 
     public struct Color
@@ -305,22 +243,8 @@ namespace UnityEngine
         public Color(float r, float g, float b) : this(r, g, b, 1f) { }
         public static Color red { get { return new Color(1, 0, 0); } }
         public static Color green { get { return new Color(0, 1, 0); } }
-        public static Color blue { get { return new Color(0, 0, 1); } }
         public static Color white { get { return new Color(1, 1, 1); } }
         public static Color black { get { return new Color(0, 0, 0); } }
-        public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
-        public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f); } }
-        public static Color gray { get { return grey; } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
-        public static Color Lerp(Color x, Color y, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-        }
-        public static Color operator *(Color c, float d) { return new Color(c.r * d, c.g * d, c.b * d, c.a * d); }
-        public static Color operator *(Color c, Color d) { return new Color(c.r * d.r, c.g * d.g, c.b * d.b, c.a * d.a); }
-        public static Color operator +(Color c, Color d) { return new Color(c.r + d.r, c.g + d.g, c.b + d.b, c.a + d.a); }
-        public static Color operator -(Color c, Color d) { return new Color(c.r - d.r, c.g - d.g, c.b - d.b, c.a - d.a); }
         public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
         public static bool operator !=(Color x, Color y) { return !(x == y); }
         public override bool Equals(object o) { return o is Color && this == (Color)o; }
@@ -328,35 +252,13 @@ namespace UnityEngine
         public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
     }
 
-    public struct Rect
-    {
-        public float x, y, width, height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-        public float xMin { get { return x; } }
-        public float yMin { get { return y; } }
-        public float xMax { get { return x + width; } }
-        public float yMax { get { return y + height; } }
-        public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
-        public bool Contains(Vector3 p) { return Contains(new Vector2(p.x, p.y)); }
-    }
-
     public struct Bounds
     {
         public Vector3 center, extents;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-        public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
         public Vector3 min { get { return center - extents; } }
         public Vector3 max { get { return center + extents; } }
-        public bool Contains(Vector3 p)
-        {
-            Vector3 lo = min, hi = max;
-            return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
-        }
         public Vector3 ClosestPoint(Vector3 p) { return Vector3.Max(min, Vector3.Min(max, p)); }
-        public bool Intersects(Bounds o)
-        {
-            return min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y && min.z <= o.max.z && max.z >= o.min.z;
-        }
     }
 
     // Layer names are given numbers as they are first asked for, after Unity's built-in ones.
@@ -364,7 +266,6 @@ namespace UnityEngine
     {
         static readonly List<string> s_Names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
         int m_Mask;
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
         public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
         public static implicit operator LayerMask(int v) { LayerMask m = new LayerMask(); m.m_Mask = v; return m; }
         public static int NameToLayer(string name)
@@ -375,7 +276,6 @@ namespace UnityEngine
             s_Names.Add(name);
             return s_Names.Count - 1;
         }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < s_Names.Count ? s_Names[layer] : ""; }
     }
 
     // Seedable through Random.seed so that runs and tests repeat.
@@ -390,10 +290,6 @@ namespace UnityEngine
         public static Vector3 insideUnitSphere
         {
             get { Vector3 v; do { v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); } while (v.sqrMagnitude > 1f); return v; }
-        }
-        public static Vector2 insideUnitCircle
-        {
-            get { Vector2 v; do { v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); } while (v.sqrMagnitude > 1f); return v; }
         }
     }
 }

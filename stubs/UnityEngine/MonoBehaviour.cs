@@ -15,14 +15,7 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    public sealed class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
-    }
+    public sealed class AsyncOperation : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -82,18 +75,12 @@ namespace UnityEngine
         internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
         internal readonly List<Host.Invocation> m_Invokes = new List<Host.Invocation>();
 
-        public static void print(object message) { Debug.Log(message); }
-
         public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             m_Invokes.Add(new Host.Invocation { m_Method = methodName, m_Time = Time.time + time, m_Repeat = repeatRate });
             Host.Track(this);
         }
-        public void CancelInvoke() { m_Invokes.Clear(); }
-        public void CancelInvoke(string methodName) { m_Invokes.RemoveAll(i => i.m_Method == methodName); }
-        public bool IsInvoking() { return m_Invokes.Count > 0; }
-        public bool IsInvoking(string methodName) { return m_Invokes.Exists(i => i.m_Method == methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Start(routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -104,7 +91,6 @@ namespace UnityEngine
             object[] args = m.GetParameters().Length == 0 ? null : new object[] { value };
             return Start((IEnumerator)m.Invoke(this, args), methodName);
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Start(routine, null); }
         Coroutine Start(IEnumerator routine, string methodName)
         {
             Coroutine c = new Coroutine(this, routine, methodName);
@@ -118,9 +104,6 @@ namespace UnityEngine
             c.Advance();
             return c;
         }
-        public void StopCoroutine(string methodName) { Stop(c => c.m_MethodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Stop(c => c.m_Root == routine); }
-        public void StopCoroutine(Coroutine routine) { Stop(c => c == routine); }
         public void StopAllCoroutines() { Stop(c => true); }
         void Stop(Predicate<Coroutine> match)
         {

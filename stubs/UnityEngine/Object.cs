@@ -8,8 +8,7 @@ using System.Reflection;
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum Space { World, Self }
-    public enum HideFlags { None = 0, HideAndDontSave = 13 }
+    public enum Space { Self }
 
     public class Object
     {
@@ -19,8 +18,6 @@ namespace UnityEngine
         internal bool m_Destroyed;
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
-        public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() { return m_InstanceId; }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
         public static bool operator ==(Object x, Object y)
@@ -30,7 +27,6 @@ namespace UnityEngine
             return ReferenceEquals(x, y);
         }
         public static bool operator !=(Object x, Object y) { return !(x == y); }
-        public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object o) { return o is Object ? this == (Object)o : (o == null && IsNull(this)); }
         public override int GetHashCode() { return m_InstanceId; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
@@ -42,9 +38,7 @@ namespace UnityEngine
             if (t > 0f) Host.DestroyLater(obj, t);
             else Host.QueueDestroy(obj);
         }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Host.DestroyNow(obj); }
         public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
@@ -60,7 +54,6 @@ namespace UnityEngine
             foreach (Object o in Host.FindObjects(type)) return o;
             return null;
         }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static Object[] FindObjectsOfType(Type type) { return Host.FindObjects(type).ToArray(); }
         public static T[] FindObjectsOfType<T>() where T : Object { return Host.FindObjects(typeof(T)).ConvertAll(o => (T)o).ToArray(); }
     }
@@ -74,7 +67,6 @@ namespace UnityEngine
         internal bool m_PendingDestroy;
         Transform m_Transform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -89,14 +81,11 @@ namespace UnityEngine
         public Transform transform { get { return m_Transform; } }
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
-        public bool CompareTag(string t) { return tag == t; }
         public bool activeSelf { get { return m_ActiveSelf; } }
         public bool activeInHierarchy
         {
             get { return m_ActiveSelf && !m_Destroyed && !m_IsAsset && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy); }
         }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-        public bool isStatic { get; set; }
         public void SetActive(bool value)
         {
             if (m_ActiveSelf == value) return;
@@ -104,11 +93,6 @@ namespace UnityEngine
             m_ActiveSelf = value;
             bool now = activeInHierarchy;
             if (was != now) Host.ActivationChanged(this, now);
-        }
-        public void SetActiveRecursively(bool value)
-        {
-            foreach (Transform t in m_Transform) t.gameObject.SetActiveRecursively(value);
-            SetActive(value);
         }
 
         public Component AddComponent(Type type)
@@ -120,7 +104,6 @@ namespace UnityEngine
             return c;
         }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(string typeName) { return AddComponent(Host.FindType(typeName)); }
 
         public Component GetComponent(Type type)
         {
@@ -128,13 +111,7 @@ namespace UnityEngine
             return null;
         }
         public T GetComponent<T>() { foreach (Component c in m_Components) if (!c.m_Destroyed && c is T) return (T)(object)c; return default(T); }
-        public Component GetComponent(string typeName)
-        {
-            foreach (Component c in m_Components) if (!c.m_Destroyed && c.GetType().Name == typeName) return c;
-            return null;
-        }
         public T[] GetComponents<T>() { return m_Components.FindAll(c => !c.m_Destroyed && c is T).ConvertAll(c => (T)(object)c).ToArray(); }
-        public Component[] GetComponents(Type type) { return m_Components.FindAll(c => !c.m_Destroyed && type.IsInstanceOfType(c)).ToArray(); }
 
         public Component GetComponentInChildren(Type type)
         {
@@ -149,34 +126,6 @@ namespace UnityEngine
             return null;
         }
         public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            List<T> list = new List<T>();
-            CollectInChildren(typeof(T), includeInactive, list);
-            return list.ToArray();
-        }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            List<Component> list = new List<Component>();
-            CollectInChildren(type, includeInactive, list);
-            return list.ToArray();
-        }
-        void CollectInChildren<T>(Type type, bool includeInactive, List<T> list)
-        {
-            if (!includeInactive && !activeInHierarchy) return;
-            foreach (Component c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add((T)(object)c);
-            foreach (Transform t in m_Transform) t.gameObject.CollectInChildren(type, includeInactive, list);
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_Transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -186,27 +135,8 @@ namespace UnityEngine
             if (!Host.SendMessage(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            Host.SendMessage(this, methodName, value);
-            foreach (Transform t in m_Transform) t.gameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (Transform t = m_Transform; t != null; t = t.parent) Host.SendMessage(t.gameObject, methodName, value);
-        }
 
         public static GameObject Find(string name) { return Host.FindGameObject(name); }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Host.SceneObjects()) if (go.tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Host.SceneObjects().FindAll(go => go.tag == tag && go.activeInHierarchy).ToArray();
-        }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
@@ -214,9 +144,6 @@ namespace UnityEngine
         public Animation animation { get { return GetComponent<Animation>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-        public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public GameObject gameObject { get { return this; } }
     }
 
     public class Component : Object
@@ -230,31 +157,15 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(string typeName) { return m_GameObject.GetComponent(typeName); }
-        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-        public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
-        public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return m_GameObject.GetComponentsInChildren(type, includeInactive); }
-        public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
 
-        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-        public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.BroadcastMessage(methodName, value, options); }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.SendMessageUpwards(methodName, value, options); }
 
         public Renderer renderer { get { return m_GameObject.renderer; } }
         public Collider collider { get { return m_GameObject.collider; } }
         public Rigidbody rigidbody { get { return m_GameObject.rigidbody; } }
         public Animation animation { get { return m_GameObject.animation; } }
-        public Camera camera { get { return m_GameObject.camera; } }
         public GUITexture guiTexture { get { return m_GameObject.guiTexture; } }
-        public ParticleEmitter particleEmitter { get { return m_GameObject.particleEmitter; } }
-        public AudioSource audio { get { return m_GameObject.audio; } }
     }
 
     public class Behaviour : Component
@@ -285,14 +196,12 @@ namespace UnityEngine
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
         public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-        public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
 
         public Transform parent
         {
             get { return m_Parent; }
             set { SetParent(value, true); }
         }
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == m_Parent) return;
@@ -318,9 +227,6 @@ namespace UnityEngine
         public int childCount { get { return m_Children.Count; } }
         public Transform GetChild(int index) { return m_Children[index]; }
         public IEnumerator GetEnumerator() { return new List<Transform>(m_Children).GetEnumerator(); }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
-        public void DetachChildren() { foreach (Transform t in new List<Transform>(m_Children)) t.parent = null; }
-        public int GetSiblingIndex() { return m_Parent != null ? m_Parent.m_Children.IndexOf(this) : 0; }
 
         // A path of child names separated by '/'.
         public Transform Find(string path)
@@ -352,7 +258,6 @@ namespace UnityEngine
 
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
         public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -365,33 +270,13 @@ namespace UnityEngine
             v = Quaternion.Inverse(m_LocalRotation) * (v - m_LocalPosition);
             return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
         }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-        public void Translate(Vector3 t) { Translate(t, Space.Self); }
-        public void Translate(Vector3 t, Space space) { position += space == Space.Self ? TransformDirection(t) : t; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-        public void Rotate(Vector3 eulers, Space space)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (space == Space.Self) m_LocalRotation = m_LocalRotation * q;
-            else rotation = q * rotation;
-        }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
         public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
         public void Rotate(Vector3 axis, float angle, Space space)
         {
             if (space == Space.Self) m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
             else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
         }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
