@@ -34,6 +34,14 @@ namespace Tests
             Game.Boot();
         }
 
+        /// <summary>Starts a new profile and collects the daily reward: the main menu.</summary>
+        protected void ToMainMenu()
+        {
+            Boot();
+            Play("wait 6", "click Day1", "wait 0.5", "click Button", "wait 1");
+            Assert.IsType<MainMenuScreen>(ApplicationManager.Instance.CurrentScreen);
+        }
+
         /// <summary>Plays script lines through the player; returns what they printed.</summary>
         protected string Play(params string[] lines)
         {

@@ -5,13 +5,6 @@ namespace Tests
 {
     public class MenuTests : HostTest
     {
-        void ToMainMenu()
-        {
-            Boot();
-            Play("wait 6", "click Day1", "wait 0.5", "click Button", "wait 1");
-            Assert.IsType<MainMenuScreen>(ApplicationManager.Instance.CurrentScreen);
-        }
-
         [Fact]
         public void TheGameStartsOnTheSplashAndFadesToTheFirstScreen()
         {
@@ -87,16 +80,14 @@ namespace Tests
         }
 
         [Fact]
-        public void HelpPanelShowsThePageTexts()
+        public void HelpShowsItsPagesAndNextTurnsToTheNextOne()
         {
-            Boot();
-            HelpPanel panel = new GameObject("Help").AddComponent<HelpPanel>();
-            foreach (var field in typeof(HelpPanel).GetFields())
-                field.SetValue(panel, new GameObject(field.Name).AddComponent<SpriteText>());
-            panel.Init(1);
-            Assert.Equal("Tennis", panel.m_TextTitle.Text);
-            Assert.Equal("Hold the button to charge the power bar.", panel.m_Text02.Text);
-            Assert.Equal("", panel.m_Text15.Text);
+            ToMainMenu();
+            Assert.Contains("text: Athletes\ntext: Each athlete has three skills", Play("click Help", "wait 0.5", "show").Replace("\r", ""));
+            string second = Play("click Next", "show").Replace("\r", "");
+            Assert.Contains("text: Tennis\ntext: Tap to serve when the ball is at the top of the toss.\ntext: Hold the button to charge the power bar.\n", second);
+            Assert.Contains("text: \nbutton: Previous", second);
+            Assert.DoesNotContain("text: Athletes", second);
         }
 
         [Fact]

@@ -5,12 +5,6 @@ namespace Tests
 {
     public class MultiTests : HostTest
     {
-        void ToMainMenu()
-        {
-            Boot();
-            Play("wait 6", "click Day1", "wait 0.5", "click Button", "wait 1");
-        }
-
         void ChooseTwoAthletes(string sport)
         {
             Play("click Play", "wait 1", "click " + sport + "Multi", "wait 0.5", "click Athlete2", "click Athlete2", "click Athlete5", "wait 1");

@@ -9,12 +9,6 @@ namespace Tests
         static PlayerManager Players { get { return PlayerManager.Instance; } }
         static DivisionManager Divisions { get { return DivisionManager.Instance; } }
 
-        void ToMainMenu()
-        {
-            Boot();
-            Play("wait 6", "click Day1", "wait 0.5", "click Button", "wait 1");
-        }
-
         // Main menu, play, tennis single: the division screen asks for an athlete first.
         void ToDivisions()
         {

@@ -16,8 +16,7 @@ namespace Tests
         // Division 1, match 1, as the perk popup's play button starts it.
         void StartMatch(bool i_TutorialDone = true)
         {
-            Boot();
-            Play("wait 6", "click Day1", "wait 0.5", "click Button", "wait 1");
+            ToMainMenu();
             if (i_TutorialDone) ProgressionManager.Instance.SetTutorialDone(ProgressionManager.eTutorial.knTennis);
             GameplayManager game = GameplayManager.Instance;
             game.SelectedGame = GameplayManager.Game.Tennis;
