@@ -60,7 +60,10 @@ namespace Player
         static void Court(GameObject colliders)
         {
             GameObject up = Build.Child(colliders, "_up"), down = Build.Child(colliders, "_down");
-            Box(colliders, "Ground", 0f, 0f, 2 * Far, 2 * Far, false).material = new PhysicMaterial { bounciness = 0.8f };
+            // The ball leaves the ground at 0.6 of the speed it falls on it: livelier, it rises higher where a player waits
+            // (GetOptimalRunSpot) than TennisManager's shots are played from; deader, a smash's second bounce is lost in
+            // Ball's 0.2 s guard after the first and the point never ends.
+            Box(colliders, "Ground", 0f, 0f, 2 * Far, 2 * Far, false).material = new PhysicMaterial { bounciness = 0.6f };
             Box(up, "ServeLeftUp", -HalfWidth / 2, ServiceLine / 2, HalfWidth, ServiceLine, true);
             Box(up, "ServeRightUp", HalfWidth / 2, ServiceLine / 2, HalfWidth, ServiceLine, true);
             Box(up, "BackUp", 0f, (ServiceLine + HalfLength) / 2, 2 * HalfWidth, HalfLength - ServiceLine, true);

@@ -11,7 +11,7 @@ namespace Tests
         static HumanTennisPlayer Human { get { return (HumanTennisPlayer)Manager.mPlayer1; } }
         static Transform Ball { get { return Manager.mBallRef.transform; } }
         static UIButton Button { get { return Manager.m_HUD.m_Button1; } }
-        bool m_Pressed;
+        bool m_Pressed, m_Aim = true;
 
         // Division 1, match 1, as the perk popup's play button starts it.
         void StartMatch(bool i_TutorialDone = true)
@@ -32,7 +32,7 @@ namespace Tests
 
         void ButtonFrame()
         {
-            m_Pressed = ButtonFrame(Human, Button, m_Pressed, true);
+            m_Pressed = ButtonFrame(Human, Button, m_Pressed, m_Aim);
             Frames(1);
         }
 
@@ -296,6 +296,21 @@ namespace Tests
         {
             float t = -i_From.z / i_Velocity.z;
             return i_From.y + i_Velocity.y * t + Physics.gravity.y * t * t / 2f;
+        }
+
+        [Fact]
+        public void ASmashOffTheOpponentsLateHitLobEndsThePoint()
+        {
+            StartMatch();
+            UnityEngine.Random.seed = 2;
+            TennisMatchSetting match = DivisionManager.Instance.SelectedMatch.Tennis;
+            match.m_OpponentMaxShot = 0;
+            match.m_OpponentMaxShotMissPerc = match.m_OpponentLobChance = 100f;
+            Manager.m_LateHitParams.m_LobChance = 0f;
+            m_Aim = false;
+            PlayUntil(() => Human.m_IsNextHitPerfect);
+            PlayUntil(() => !Manager.IsGameInPlay(), 300);
+            Assert.Equal(15, Score.GetScore_Point(1));
         }
 
         [Fact]
