@@ -31,7 +31,8 @@ public class DivisionScreen : MenuScreen
 
 	void ShowSelectedDivision()
 	{
-		ShowDivision(Mathf.Min(DivisionManager.Instance.DivisionIndex, m_DivisionHandler.m_RadioButtons.Length - 1));
+		// The two-player division has no radio button here: the first division is shown.
+		ShowDivision(DivisionManager.Instance.DivisionIndex == DivisionManager.INDEX_MULTIJOUEUR ? 0 : DivisionManager.Instance.DivisionIndex);
 	}
 
 	void ShowDivision(int i_Division)

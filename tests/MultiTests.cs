@@ -105,6 +105,10 @@ namespace Tests
             foreach (TurboTimeBaseCar car in cars)
                 Assert.Contains("text: " + PlayerManager.Instance.GetCharacter(car.m_Visual.m_Visual).Name + "\ntext: " + MathUtils.FloatTimeToString(car.GetCurrentTime()), shown);
             Assert.Contains("text: Chris\ntext: Loser\ntext: Fiona\ntext: Loser", shown);
+            // The single-player division screen opens on the first division, not on the tournament.
+            shown = Play("click Next", "wait 1", "click JetSkiSingle", "wait 1", "show").Replace("\r", "");
+            Assert.Contains("text: Division 1\n", shown);
+            Assert.Contains("button: Match1\n", shown);
         }
 
         [Fact]
