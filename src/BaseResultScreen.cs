@@ -89,7 +89,7 @@ public class BaseResultScreen : UIScreen
                         };
 
 
-                        FlurryManager.Instance.SendEventWithPAram("JetskiDiv" + (DivisionManager.Instance.DivisionIndex - 1).ToString() + "Match" + ( DivisionManager.Instance.MatchIndex -1 ).ToString(), articleParams);
+                        FlurryManager.Instance.SendEventWithPAram("JetskiDiv" + (DivisionManager.Instance.DivisionIndex + 1).ToString() + "Match" + ( DivisionManager.Instance.MatchIndex + 1 ).ToString(), articleParams);
                     }
                     break;
                 }
@@ -198,7 +198,7 @@ public class BaseResultScreen : UIScreen
         }
 
         string winLoseAnim;
-        if (i_Character == PlayerManager.Instance.GetCharacter(GameplayManager.Instance.ResultScreenInfoList[1].m_Visual))
+        if (GameplayManager.Instance.ResultScreenInfoList.Count > 1 && i_Character == PlayerManager.Instance.GetCharacter(GameplayManager.Instance.ResultScreenInfoList[1].m_Visual))
         {
             winLoseAnim = "Tennis_Lose4";
         }

@@ -194,7 +194,7 @@ public class GameplayManager : MonoBehaviour
     {
         if (!m_ResultScreenInfo.Contains(i_ResultScreenInfo))
         {
-            if ((m_ResultScreenInfo.Count > 0) && (i_ResultScreenInfo.m_JetskiRaceTime < m_ResultScreenInfo[m_ResultScreenInfo.Count - 1].m_JetskiRaceTime))
+            if ((m_ResultScreenInfo.Count > 0) && (i_ResultScreenInfo.m_JetskiRaceTime <= m_ResultScreenInfo[m_ResultScreenInfo.Count - 1].m_JetskiRaceTime))
             {
                 // forcer le jetski race time, rien ne sert d'avoir 2 personnages
                 // avec le meme temps

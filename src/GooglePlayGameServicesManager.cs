@@ -334,6 +334,9 @@ public class GooglePlayGameServicesManager : MonoBehaviour
 
 	static public string GetUnavailableReason()
 	{
+		if (mso_Instance == null)
+			return "An instance of GooglePlayGameServicesManager was not created!";
+
 		return __ValnorexGooglePlayGameServices_GetUnavailableReason();
 	}
 	
@@ -562,7 +565,13 @@ public class GooglePlayGameServicesManager : MonoBehaviour
 		if (RegisterCallbacks(CALLBACK_TYPE.CBT_FETCHLBSCORE, ao_SuccessCB, ao_FailedCB) == false)
 			return false;
 		
-		return __ValnorexGooglePlayGameServices_FetchPlayerLeaderboardScore(ao_LeaderboardID, ai_MaxScores);
+		if (__ValnorexGooglePlayGameServices_FetchPlayerLeaderboardScore(ao_LeaderboardID, ai_MaxScores) == false)
+		{
+			UnregisterCallbacks(CALLBACK_TYPE.CBT_FETCHLBSCORE);
+			return false;
+		}
+		
+		return true;
 	}
 
 	static public int GetFetchedScores(ref long[] ao_ScoreList)

@@ -34,7 +34,10 @@ public class PersistenceManager : MonoBehaviour
             m_Instance.Initialize();
         }
         else
+        {
             Debug.LogError("More than one instance of PersistenceManager.", this);
+            Destroy(this);
+        }
     }
 
     public void PersistObject(int Id, GameObject aPersistee)

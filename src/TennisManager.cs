@@ -132,7 +132,7 @@ public class TennisManager : MonoBehaviour
     private float[] mCourtDimY = new float[2];          // Minimum, netY
     private float[] mCourtDimZ = new float[5];          // Net, serveCenter, frontBase, baseMid, baseMax
 
-    private float[] StrikeDirectionDistribution = new float[2] { 0.8f, 0.2f };   // straight, diagonal
+    private float[] StrikeDirectionDistribution = new float[2] { 0.2f, 0.8f };   // diagonal, straight
 
     private float[] mHumanTargetZ = new float[3] { 0, 0, 0 };        // nearLine, net, topBase
     private float[] mHumanTargetX = new float[3] { 0, 0, 0 };        // leftLine, center, rightLine - Left is the AI length
@@ -778,7 +778,7 @@ public class TennisManager : MonoBehaviour
             lParams.Add("1", ScoreManager.Instance.GetScore_Game(2).ToString());
             lParams.Add("2", m_WholeMatchDuration.ToString());
             lParams.Add("3", GameplayManager.Instance.PlayerHasWon.ToString());
-            FlurryManager.Instance.SendEventWithPAram("TennisDiv" + (DivisionManager.Instance.DivisionIndex - 1).ToString() + "Match" + (DivisionManager.Instance.MatchIndex - 1).ToString(), lParams);
+            FlurryManager.Instance.SendEventWithPAram("TennisDiv" + (DivisionManager.Instance.DivisionIndex + 1).ToString() + "Match" + (DivisionManager.Instance.MatchIndex + 1).ToString(), lParams);
         }
         
         // Set flag to set the screen
@@ -2087,7 +2087,7 @@ public class TennisManager : MonoBehaviour
         
         do {
             lRndX = Mathf.Sqrt(-2.0f * Mathf.Log(UnityEngine.Random.value)) * Mathf.Cos(TWOPI * UnityEngine.Random.value);
-        } while (lRndX > 3.0f);    // internal Clip at Maximum
+        } while (Mathf.Abs(lRndX) > 3.0f);    // internal Clip at Maximum
 
         return lRndX / 3.0f;    // External Clip at -1..1
     }   // Fin de RandomBoundedNormal3Sigma
@@ -2105,7 +2105,7 @@ public class TennisManager : MonoBehaviour
 
             lRndX = lRadius * Mathf.Cos(lTheta);
             fVal2 = lRadius * Mathf.Sin(lTheta);
-        } while (lRndX > 3.0f || fVal2 > 3.0f);    // internal Clip at Maximum
+        } while (Mathf.Abs(lRndX) > 3.0f || Mathf.Abs(fVal2) > 3.0f);    // internal Clip at Maximum
 
         fVal2 = fVal2 / 3.0f;
 

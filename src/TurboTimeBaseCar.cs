@@ -281,12 +281,14 @@ public class TurboTimeBaseCar : MonoBehaviour
 		m_State = State.Crossed;
 	}
 
-	// After the finish line, the car slows down to a stop.
+	// After the finish line, the car slows down to a stop; one that crossed it in the air lands.
 	void Coast( float dt )
 	{
 		m_CurrentSpeed = Mathf.MoveTowards( m_CurrentSpeed, 0f, m_Deceleration * dt );
 		m_SplineDistance += m_CurrentSpeed * dt;
 		FollowTrack();
+		if( m_InAir && transform.position.y <= 0f && m_Rigidbody.velocity.y <= 0f )
+			Land();
 	}
 
 	void FollowTrack()

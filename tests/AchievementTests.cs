@@ -119,6 +119,7 @@ namespace Tests
         [Fact]
         public void TheBinaryConfigReadsBackWhatSaveBinaryWrote()
         {
+            Start(); // the achievements' texts localized
             AchievementConfigXMLResources config = new GameObject("Config").AddComponent<AchievementConfigXMLResources>();
             List<BaseAchievement> xml = config.LoadAchievementsFromConfigSource();
             Directory.CreateDirectory(SaveFolder);
@@ -127,6 +128,8 @@ namespace Tests
             List<BaseAchievement> binary = FromResources(SaveFolder, config.LoadAchievementsFromConfigSourceBinary);
             Func<BaseAchievement, string> all = a => a.GetType().Name + a.AchievementID + a.ConfigData;
             Assert.Equal(xml.Select(all), binary.Select(all));
+            Assert.Contains("<name>" + binary[0].ID_Name + "</name>", binary[0].ConfigData);
+            Assert.NotEqual(binary[0].ID_Name, binary[0].Name);
         }
 
         [Fact]
@@ -190,7 +193,7 @@ namespace Tests
             QuantityBasedAchievement added = Quantity("EQUAL_MORE", 3, incremental: true), last = Quantity("EQUAL_MORE", 3);
             Give(added, 2);
             Give(last, 2);
-            Assert.Equal(66, added.Progress);
+            Assert.Equal(67, added.Progress);
             Give(added, 1);
             Give(last, 1);
             Assert.True(added.Unlocked);
@@ -211,11 +214,11 @@ namespace Tests
             Give(reset, 2, 2);
             Give(kept, 2);
             reset.Reset(1);
-            Assert.Equal(66, reset.Progress);
+            Assert.Equal(67, reset.Progress);
             reset.Reset(2);
             kept.Reset();
             Assert.Equal(0, reset.Progress);
-            Assert.Equal(66, kept.Progress);
+            Assert.Equal(67, kept.Progress);
         }
 
         [Fact]

@@ -53,6 +53,19 @@ namespace Tests
         }
 
         [Fact]
+        public void Binary32And64EqualWithinTheToleranceShareAHashAndOppositeSignsDiffer()
+        {
+            Assert.False(new Binary32(2f) == new Binary32(-2f));
+            Assert.True(new Binary32(2f) != new Binary32(-2f));
+            Binary32 below = new Binary32(0x3F8000FFu), above = new Binary32(0x3F800100u);
+            Assert.True(below == above);
+            Assert.Contains(above, new HashSet<Binary32> { below });
+            Binary64 low = new Binary64(0x3FF000000003FFFFUL), high = new Binary64(0x3FF0000000040000UL);
+            Assert.True(low == high);
+            Assert.Contains(high, new HashSet<Binary64> { low });
+        }
+
+        [Fact]
         public void ColorGivesItsHexTextAndConvertsThroughHsl()
         {
             Color orange = new Color(1f, 0.5f, 0f, 1f);

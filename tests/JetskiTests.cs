@@ -70,7 +70,10 @@ namespace Tests
             Assert.All(Cars, car => Assert.True(car.HasFinished()));
             TurboTimeBaseCar[] order = Cars.OrderBy(car => car.GetCurrentTime()).ToArray();
             Assert.Equal(order.Select(car => car.m_Visual.m_Visual), GameplayManager.Instance.ResultScreenInfoList.Select(r => r.m_Visual));
-            Assert.Equal(order.Select(car => car.GetCurrentTime()), GameplayManager.Instance.ResultScreenInfoList.Select(r => r.m_JetskiRaceTime));
+            float[] times = order.Select(car => car.GetCurrentTime()).ToArray();
+            Assert.Equal(times[2], times[3]); // the last two crossed together: the last is shown a second later
+            times[3] += 1f;
+            Assert.Equal(times, GameplayManager.Instance.ResultScreenInfoList.Select(r => r.m_JetskiRaceTime));
             Character.Stats stats = GameplayManager.Instance.P1Character.Statistics;
             Assert.Equal(1UL, stats.m_JetSkiPlayed);
             Assert.Equal(1UL, stats.m_JetSkiWin);

@@ -47,6 +47,14 @@ namespace Tests
             Assert.True(ProgressionManager.Instance.IsTutorialDone(ProgressionManager.eTutorial.knTennis));
             Assert.False(ProgressionManager.Instance.IsTutorialDone(ProgressionManager.eTutorial.knJetSki));
             Assert.Same(Athlete(1), GameplayManager.Instance.P1Character);
+
+            // Records for slots that hold no athlete here are read and dropped; the others keep their own.
+            MemoryStream save = new MemoryStream();
+            ProgressionManager.Instance.SaveGame(new BinaryWriter(save));
+            Players.GetCharacters()[0] = Players.GetCharacters()[2] = null;
+            Athlete(1).Statistics.Reset();
+            ProgressionManager.Instance.LoadGame(new BinaryReader(new MemoryStream(save.ToArray())));
+            Assert.Equal(24UL, Athlete(1).Statistics.m_TennisPoints);
         }
 
         [Fact]

@@ -146,8 +146,9 @@ namespace BriteLix
 			return false;
 		}
 		
+		// Values within the tolerance are equal, and such steps chain through every finite value: only one hash agrees with ==.
 		public override int GetHashCode()
-		{ return ((Index & ~ComparisonToleranceUlps).GetHashCode()); }
+		{ return 0; }
 	
 		// Operators
 		// Implicit
@@ -169,7 +170,7 @@ namespace BriteLix
 		{		
 			return((((aX.AsUInt32 & BIN32_BITMASK_EXPONENT) != BIN32_INF_NAN_EXPONENT)
 		  && ((aY.AsUInt32 & BIN32_BITMASK_EXPONENT) != BIN32_INF_NAN_EXPONENT))
-		  ? Mathf.Abs(aX.Index - aY.Index) <= ComparisonToleranceUlps
+		  ? Math.Abs((long)aX.Index - aY.Index) <= ComparisonToleranceUlps
 		  : aX.AsFloat == aY.AsFloat);
 		}
 		
@@ -177,7 +178,7 @@ namespace BriteLix
 		{
 		  return((((aX.AsUInt32 & BIN32_BITMASK_EXPONENT) != BIN32_INF_NAN_EXPONENT)
 		  && ((aY.AsUInt32 & BIN32_BITMASK_EXPONENT) != BIN32_INF_NAN_EXPONENT))
-		  ? Mathf.Abs(aX.Index - aY.Index) > ComparisonToleranceUlps
+		  ? Math.Abs((long)aX.Index - aY.Index) > ComparisonToleranceUlps
 		  : aX.AsFloat != aY.AsFloat);
 		}
 		
@@ -342,8 +343,9 @@ namespace BriteLix
 			return false;
 		}
 	
+		// Values within the tolerance are equal, and such steps chain through every finite value: only one hash agrees with ==.
 		public override int GetHashCode()
-		{ return ((Index & ~ComparisonToleranceUlps).GetHashCode()); }
+		{ return 0; }
 		
 		// Operators
 		// Implicit
