@@ -23,8 +23,6 @@ public class UITextField : MonoBehaviour
     public TouchScreenKeyboardType type;
 }
 
-// What the clickable controls share: the method named in the inspector runs on its input event, as EZ GUI
-// runs it on touch. The host calls Press, Release or Click; a disabled control does nothing.
 // EZ GUI's drag and drop: a control's delegate hears when a drag begins and when the control is dropped.
 public enum EZDragDropEvent { Begin, Dropped, Cancelled }
 
@@ -44,6 +42,8 @@ public struct EZDragDropParams
 
 public delegate void EZDragDropDelegate(EZDragDropParams parms);
 
+// What the clickable controls share: the method named in the inspector runs on its input event, as EZ GUI
+// runs it on touch. The host calls Press, Release or Click; a disabled control does nothing.
 public abstract class AutoSpriteControlBase : MonoBehaviour, IUIObject
 {
     public enum CONTROL_STATE { NORMAL, OVER, ACTIVE, DISABLED }
