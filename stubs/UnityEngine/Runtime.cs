@@ -117,10 +117,7 @@ namespace UnityEngine
     }
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
-}
 
-namespace UnityEngine
-{
     // The immediate-mode GUI's focus; nothing is drawn.
     public static class GUIUtility
     {
