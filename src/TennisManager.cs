@@ -2352,7 +2352,7 @@ public class TennisManager : MonoBehaviour
         public float az
         {
             get { return mem[1]; }
-            set { mem[1] = (Mathf.Repeat((float)(value + Mathf.PI), TWOPI) - Mathf.PI); }
+            set { mem[1] = (Mathf.Repeat(value + Mathf.PI, TWOPI) - Mathf.PI); }
         }
 
         // Clamp to -PI/2 to PI/2
