@@ -52,8 +52,7 @@ public class ScoreManager : MonoBehaviour
     /////////////////////////////////////////////////////////
     public int GetNumberOfGames()
     {
-        int iTemp = mTeam1Game + mTeam2Game;
-        return iTemp;
+        return mTeam1Game + mTeam2Game;
     }
     /////////////////////////////////////////////////////////
     public int GetGameTeam1()
