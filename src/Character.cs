@@ -999,7 +999,7 @@ public class Character
         int prevRank = m_Rank;
         int newRank = GetNewRank();
 
-        CharacterRank previousergClass = m_RankClass;
+        CharacterRank previousRankClass = m_RankClass;
         bool bGrade = false;
 
         if (newRank > 0 && newRank <= MAX_HOBBYIST_VALUE && prevRank <= 0)
@@ -1068,7 +1068,7 @@ public class Character
             RankUpPopup.RankUpNotifData notifData = new RankUpPopup.RankUpNotifData(
                 i_Name: m_Name,
                 i_Visual: m_Visual,
-                i_From: previousergClass,
+                i_From: previousRankClass,
                 i_To: m_RankClass);
 
             PlayerManager.Instance.NotifyRankup(notifData);
