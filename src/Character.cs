@@ -82,8 +82,8 @@ public class Character
 	{
 		public class JetskiDivisionStats
 		{
-			public float[] m_MatchTime = new float[5];
-			public bool[] m_MatchWin = new bool[5];
+			public float[] m_MatchTime = new float[DivisionManager.NB_MATCH];
+			public bool[] m_MatchWin = new bool[DivisionManager.NB_MATCH];
 
 			/// <summary>
 			/// Return true if the player played al match of the division currently in progress
@@ -143,7 +143,7 @@ public class Character
 			m_TennisPoints = 0;
 			m_TennisPointsAgainst = 0;
 			m_TennisAce = 0;
-			m_JetSkiDivTime = new JetskiDivisionStats[7]; // 6 divisions + allstar
+			m_JetSkiDivTime = new JetskiDivisionStats[DivisionManager.NB_DIVISION]; // 6 divisions + allstar
 
 			for(int i = 0; i < m_JetSkiDivTime.Length; i++)
 			{
@@ -216,7 +216,7 @@ public class Character
 
             if(result)
             {
-                if(divIndex == 5)
+                if(divIndex == DivisionManager.INDEX_TOURNEMENT)
                 {
                     QuantityBasedStruct qt = new QuantityBasedStruct(AchievementConfig.ITEM.JETSKI_MASTER, 1, 0);
                     AchievementManager.Instance.Notify(AchievementConfig.TYPE.QUANTITY_BASED, AchievementConfig.GROUP.JETSKI, qt);
@@ -243,7 +243,7 @@ public class Character
                     qt.Setup(AchievementConfig.ITEM.JETSKI_ALLAROUND, qty, 0);
                     AchievementManager.Instance.Notify(AchievementConfig.TYPE.QUANTITY_BASED, AchievementConfig.GROUP.JETSKI, qt);
                 }
-                else if(divIndex < 5)
+                else if(divIndex < DivisionManager.NB_STANDARD_DIVISION)
                 {
                     QuantityBasedStruct qt = new QuantityBasedStruct(AchievementConfig.ITEM.JETSKI_DIVISION, divIndex + 1, 0);
                     AchievementManager.Instance.Notify(AchievementConfig.TYPE.QUANTITY_BASED, AchievementConfig.GROUP.JETSKI, qt);
@@ -1125,7 +1125,7 @@ public class Character
     // This method tells if a match was played
     public bool IsMatchPlayed(GameplayManager.Game eGame, int i_Division, int i_Match)
     {
-        int MatchIndex = i_Division * 5 + i_Match;
+        int MatchIndex = i_Division * DivisionManager.NB_MATCH + i_Match;
 
         if (eGame == GameplayManager.Game.Tennis)
         {
@@ -1142,7 +1142,7 @@ public class Character
     // This method sets that a match was played
     public void SetMatchPlayed(GameplayManager.Game eGame, int i_Division, int i_Match)
     {
-        int MatchIndex = i_Division * 5 + i_Match;
+        int MatchIndex = i_Division * DivisionManager.NB_MATCH + i_Match;
 
         if (eGame == GameplayManager.Game.Tennis)
         {
@@ -1157,7 +1157,7 @@ public class Character
     // This method tells if a match was restarted
     public bool HasMatchBeenRestart(GameplayManager.Game eGame, int i_Division, int i_Match)
     {
-        int MatchIndex = i_Division * 5 + i_Match;
+        int MatchIndex = i_Division * DivisionManager.NB_MATCH + i_Match;
 
         if (eGame == GameplayManager.Game.Tennis)
         {
@@ -1174,7 +1174,7 @@ public class Character
     // This method sets that a match was restarted
     public void SetMatchRestarted(GameplayManager.Game eGame, int i_Division, int i_Match)
     {
-        int MatchIndex = i_Division * 5 + i_Match;
+        int MatchIndex = i_Division * DivisionManager.NB_MATCH + i_Match;
 
         if (eGame == GameplayManager.Game.Tennis)
         {
@@ -1189,7 +1189,7 @@ public class Character
     // This method tells if a match was completed
     public bool HasMatchBeenCompleted(GameplayManager.Game eGame, int i_Division, int i_Match)
     {
-        int MatchIndex = i_Division * 5 + i_Match;
+        int MatchIndex = i_Division * DivisionManager.NB_MATCH + i_Match;
 
         if (eGame == GameplayManager.Game.Tennis)
         {
@@ -1206,7 +1206,7 @@ public class Character
     // This method sets that a match was completed
     public void SetMatchCompleted(GameplayManager.Game eGame, int i_Division, int i_Match)
     {
-        int MatchIndex = i_Division * 5 + i_Match;
+        int MatchIndex = i_Division * DivisionManager.NB_MATCH + i_Match;
 
         if (eGame == GameplayManager.Game.Tennis)
         {
@@ -1221,7 +1221,7 @@ public class Character
     // This method tells if a match was won
     public bool IsMatchWon(GameplayManager.Game eGame, int i_Division, int i_Match)
     {
-        int MatchIndex = i_Division * 5 + i_Match;
+        int MatchIndex = i_Division * DivisionManager.NB_MATCH + i_Match;
 
         if (eGame == GameplayManager.Game.Tennis)
         {
@@ -1267,7 +1267,7 @@ public class Character
             FlurryManager.Instance.SendEventWithPAram("Jetski Division Completed", data);
         }
 
-        int MatchIndex = i_Division * 5 + i_Match;
+        int MatchIndex = i_Division * DivisionManager.NB_MATCH + i_Match;
 
         if (eGame == GameplayManager.Game.Tennis)
         {
@@ -1286,7 +1286,7 @@ public class Character
     // This method tells if a match is locked
     public bool IsMatchLock(GameplayManager.Game eGame, int i_Division, int i_Match)
     {
-        int MatchIndex = i_Division * 5 + i_Match;
+        int MatchIndex = i_Division * DivisionManager.NB_MATCH + i_Match;
 
         // First match of the first division (tennis)
         if (MatchIndex < 0)
@@ -1307,7 +1307,7 @@ public class Character
     // This method unlocks a given match
     public void UnlockMatch(GameplayManager.Game eGame, int i_Division, int i_Match)
     {
-        int MatchIndex = i_Division * 5 + i_Match;
+        int MatchIndex = i_Division * DivisionManager.NB_MATCH + i_Match;
 
         if (eGame == GameplayManager.Game.Tennis)
         {

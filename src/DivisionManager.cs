@@ -10,7 +10,7 @@ public class DivisionManager : BaseManager
 
         public Division()
         {
-            m_Matchs = new Match[5];
+            m_Matchs = new Match[NB_MATCH];
         }
     }
 
