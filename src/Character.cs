@@ -565,7 +565,7 @@ public class Character
     {
         get
         {
-            return Mathf.RoundToInt(Speed * 12.0f);
+            return Mathf.RoundToInt(Speed * MAX_VALUE);
         }
     }
 
@@ -573,7 +573,7 @@ public class Character
     {
         get
         {
-            return Mathf.RoundToInt(Dexterity * 12.0f);
+            return Mathf.RoundToInt(Dexterity * MAX_VALUE);
         }
     }
 
@@ -581,7 +581,7 @@ public class Character
     {
         get
         {
-            return Mathf.RoundToInt(Strength * 12.0f);
+            return Mathf.RoundToInt(Strength * MAX_VALUE);
         }
     }
 
@@ -1341,13 +1341,13 @@ public class Character
 
     // These are the stats limits
     protected int m_StrengthMin = 1;
-    protected int m_StrengthMax = 12;
+    protected int m_StrengthMax = MAX_VALUE;
 
     protected int m_DexterityMin = 1;
-    protected int m_DexterityMax = 12;
+    protected int m_DexterityMax = MAX_VALUE;
 
     protected int m_SpeedMin = 1;
-    protected int m_SpeedMax = 12;
+    protected int m_SpeedMax = MAX_VALUE;
 
     // These are the stats totals
     protected int m_Rank;

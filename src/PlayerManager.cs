@@ -29,11 +29,11 @@ public class PlayerManager : MonoBehaviour
 		public int m_Cost;
 		public GameObject m_Prefab;
 		public int m_MinStrength = 1;
-		public int m_MaxStrength = 12;
+		public int m_MaxStrength = Character.MAX_VALUE;
 		public int m_MinDexterity = 1;
-		public int m_MaxDexterity = 12;
+		public int m_MaxDexterity = Character.MAX_VALUE;
 		public int m_MinSpeed = 1;
-		public int m_MaxSpeed = 12;
+		public int m_MaxSpeed = Character.MAX_VALUE;
 	}
 
 	[Serializable]
