@@ -447,11 +447,11 @@ public class GameplayManager : MonoBehaviour
     {
         float avgData = (i_Strength + i_Dexterity + i_Speed) / 3.0f;
 
-        float maxData = 36.0f;// chip10 (max lvl + 1 chip)
-        float divider = 7.0f / maxData;
-        float divider2 = 14.0f / maxData;
-        float divider3 = 21.0f / maxData;
-        float divider4 = 27.0f / maxData;
+        float maxData = Character.MAX_ALLSTAR_VALUE;// chip10 (max lvl + 1 chip)
+        float divider = Character.MAX_HOBBYIST_VALUE / maxData;
+        float divider2 = Character.MAX_AMATEUR_VALUE / maxData;
+        float divider3 = Character.MAX_SEMIPRO_VALUE / maxData;
+        float divider4 = Character.MAX_PRO_VALUE / maxData;
         if (avgData <= divider)
         {
             return Character.CharacterRank.hobbyist;
