@@ -369,7 +369,7 @@ public class GameplayManager : MonoBehaviour
 
         public void Clear()
         {
-            m_Perks = new PlayerManager.Perks[3] { PlayerManager.Perks.none, PlayerManager.Perks.none, PlayerManager.Perks.none };
+            m_Perks = new PlayerManager.Perks[m_NbPerks] { PlayerManager.Perks.none, PlayerManager.Perks.none, PlayerManager.Perks.none };
         }
 
         public int GetPerksInUse()
@@ -403,7 +403,7 @@ public class GameplayManager : MonoBehaviour
     {
         for (int retry = 0; retry < 18; retry++)
         {
-            Character.CharacterVisual visual = (Character.CharacterVisual)Random.Range(0, 18);
+            Character.CharacterVisual visual = (Character.CharacterVisual)Random.Range(0, (int)Character.CharacterVisual.count);
 
             // if only unused view, then can be worthy to skip to try random again
             bool skipIt = false;
