@@ -890,8 +890,7 @@ public class Character
         i_Training.m_Duration = new System.TimeSpan(i_Training.m_Hours, i_Training.m_Minutes, i_Training.m_Seconds);
         m_TrainingEndTime = System.DateTime.Now.Add(i_Training.m_Duration);
 
-        TrainingSession session = new TrainingSession(i_Training.m_Type, i_Training.m_Boost, i_Training.m_Cost, i_Training.m_Hours, i_Training.m_Minutes, i_Training.m_Seconds, i_Training.m_SkipCost);
-        m_Training = session;
+        m_Training = new TrainingSession(i_Training.m_Type, i_Training.m_Boost, i_Training.m_Cost, i_Training.m_Hours, i_Training.m_Minutes, i_Training.m_Seconds, i_Training.m_SkipCost);
 
         State = CharacterState.Training;
 

@@ -211,8 +211,7 @@ public class GameplayManager : MonoBehaviour
 
     public void SetRandomCharacter(Player i_Player, bool i_Opponent = false, bool i_OnlyUnused = false)
     {
-        Character.CharacterVisual visual = Instance.GetRandomVisual(i_Opponent, i_OnlyUnused);
-        SetCharacter(i_Player, visual);
+        SetCharacter(i_Player, Instance.GetRandomVisual(i_Opponent, i_OnlyUnused));
     }
 
     public void SetCharacter(Player i_Player, Character.CharacterVisual i_Visual)
@@ -240,8 +239,7 @@ public class GameplayManager : MonoBehaviour
         Character.CharacterVisual visualRand = GetRandomVisual(i_Opponent, i_OnlyUnused);
         if (visualRand != Character.CharacterVisual.Invalid)
         {
-            PlayerManager.PooledVisual visual = PlayerManager.Instance.GetVisual(visualRand);
-            return visual;
+            return PlayerManager.Instance.GetVisual(visualRand);
         }
         return null;
     }
@@ -259,8 +257,7 @@ public class GameplayManager : MonoBehaviour
 
     public static float GetCharacterSkills(float i_Amout, float i_Min, float i_Max)
     {
-        float skills = Mathf.Lerp(i_Min, i_Max, i_Amout);
-        return skills;
+        return Mathf.Lerp(i_Min, i_Max, i_Amout);
     }
 
     public static float GetCharacterMomemtumMax(float i_Strength, float i_Dexterity, float i_Speed)
