@@ -36,9 +36,9 @@ public class BottomBar : MonoBehaviour
 	
 	// private members ---------------------
 	private PackedSprite 	m_Anim;				// anim needed to set the frame of the image
-	private PackedSprite[]	m_StrengthDots = new PackedSprite[12];
-	private PackedSprite[]	m_SpeedDots = new PackedSprite[12];
-	private PackedSprite[]	m_DexterityDots = new PackedSprite[12];
+	private PackedSprite[]	m_StrengthDots = new PackedSprite[Character.MAX_VALUE];
+	private PackedSprite[]	m_SpeedDots = new PackedSprite[Character.MAX_VALUE];
+	private PackedSprite[]	m_DexterityDots = new PackedSprite[Character.MAX_VALUE];
 	
 #region unity_functions
 	/// <summary>
@@ -56,7 +56,7 @@ public class BottomBar : MonoBehaviour
 		Messenger.AddListener(Character.TRAINING_ENDED, TrainingEnded);
 		Messenger.AddListener<Character.CharacterRank>(Character.RANK_UP , RankUp);
 		
-		for(int i = 0; i < 12; ++i)
+		for(int i = 0; i < Character.MAX_VALUE; ++i)
 		{
 			int j = i + 1;
 			
@@ -311,7 +311,7 @@ public class BottomBar : MonoBehaviour
 				isStrength = t.CurrentPack.m_Session.m_Type == Character.CharacterSkills.Strength;			
 			}
 			
-			for (int i = 0; i < 12; ++i)
+			for (int i = 0; i < Character.MAX_VALUE; ++i)
 			{
 				if (i >= c.DexterityMax)
 				{
@@ -335,7 +335,7 @@ public class BottomBar : MonoBehaviour
 				m_DexterityDots[i].PlayAnim(stateName);
 			}
 			
-			for (int i = 0; i < 12; ++i)
+			for (int i = 0; i < Character.MAX_VALUE; ++i)
 			{
 				if (i >= c.StrengthMax)
 				{
@@ -358,7 +358,7 @@ public class BottomBar : MonoBehaviour
 				m_StrengthDots[i].PlayAnim(stateName);
 			}
 			
-			for (int i = 0; i < 12; ++i)
+			for (int i = 0; i < Character.MAX_VALUE; ++i)
 			{
 				if (i >= c.SpeedMax)
 				{
