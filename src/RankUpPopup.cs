@@ -157,8 +157,8 @@ public class RankUpPopup : MonoBehaviour
 	{
 		PopupManager.SetInfoOneButton lButton = new PopupManager.SetInfoOneButton(LocalizationManager.Instance.GetString("id_FacePost_Title"), LocalizationManager.Instance.GetString("id_FacePost_success"), null, string.Empty);
 		PopupManager.Instance.ShowGenericPopup(ApplicationConfig.POPUP.OneButtonPopup, lButton);
-		QuantityBasedStruct lCountryStruct = new QuantityBasedStruct(AchievementConfig.ITEM.FACEBOOK, 1, 0);
-		AchievementManager.Instance.Notify(AchievementConfig.TYPE.QUANTITY_BASED, AchievementConfig.GROUP.GENERAL, lCountryStruct);
+		QuantityBasedStruct lFacebookStruct = new QuantityBasedStruct(AchievementConfig.ITEM.FACEBOOK, 1, 0);
+		AchievementManager.Instance.Notify(AchievementConfig.TYPE.QUANTITY_BASED, AchievementConfig.GROUP.GENERAL, lFacebookStruct);
 		m_WaitingFacebook = false;
 	}
 
