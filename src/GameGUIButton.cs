@@ -93,13 +93,13 @@ public class GameGUIButton : HUDGenericGame
 		return i_Advantage ? LocalizationManager.Instance.GetString("id_Tennis_Adv") : i_Point.ToString();
 	}
 
-	// i_Flag: the match is won; i_Team1: the near team won; the games of the serving team first, or of team 1 at the end.
-	public void PlayResultAnim(bool i_Flag, bool i_Team1, int i_Games1, int i_Games2)
+	// i_MatchWon: the match is won; i_Team1: the near team won; the games of the serving team first, or of team 1 at the end.
+	public void PlayResultAnim(bool i_MatchWon, bool i_Team1, int i_Games1, int i_Games2)
 	{
 		Character lWinner = i_Team1 ? GameplayManager.Instance.P1Character : GameplayManager.Instance.P2Character;
-		m_ResultText.Text = string.Format(LocalizationManager.Instance.GetString(i_Flag ? "id_Tennis_Match" : "id_Tennis_Game"), lWinner.Name);
+		m_ResultText.Text = string.Format(LocalizationManager.Instance.GetString(i_MatchWon ? "id_Tennis_Match" : "id_Tennis_Game"), lWinner.Name);
 		m_GamesText.Text = string.Format(LocalizationManager.Instance.GetString("id_Tennis_Games"), i_Games1, i_Games2);
 		m_ScoreText.Text = "0 - 0";
-		m_ResultAnim.Play(i_Flag ? "Tennis_HUD_Match" : "Tennis_HUD_Game");
+		m_ResultAnim.Play(i_MatchWon ? "Tennis_HUD_Match" : "Tennis_HUD_Game");
 	}
 }
