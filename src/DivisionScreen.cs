@@ -3,7 +3,7 @@ using UnityEngine;
 // The matches of a division for the sport chosen on the play screen: a radio button a division, a card a match.
 public class DivisionScreen : MenuScreen
 {
-	// Opens every match (set by tests and debug builds; the game never sets it).
+	// Opens every match (a cheat code; the game never sets it).
 	public static bool s_Cheat = false;
 
 	public DivisionHandler m_DivisionHandler;		// the division's title and a radio button a division
