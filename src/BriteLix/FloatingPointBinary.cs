@@ -92,19 +92,19 @@ namespace BriteLix
 
 		public uint SignBit 
 		{
-			get { return (uint)(((AsUInt32) & BIN32_BITMASK_SIGN                )  >> 31); }
+			get { return (((AsUInt32) & BIN32_BITMASK_SIGN                )  >> 31); }
 			set { AsUInt32 = ((AsUInt32 & BIN32_BITMASK_EXPONENT_SIGNIFICAND)) | (((value) << 31) & BIN32_BITMASK_SIGN       ); }
 		}
 	
 		public uint ExponentBits 
 		{
-			get { return (uint)(((AsUInt32) & BIN32_BITMASK_EXPONENT) >> 23); }
+			get { return (((AsUInt32) & BIN32_BITMASK_EXPONENT) >> 23); }
 			set { AsUInt32 = ((AsUInt32 & ~BIN32_BITMASK_EXPONENT   )) | (((value) << 23) & BIN32_BITMASK_EXPONENT   ); }
 		}
 	
 		public uint SignificandBits 
 		{
-			get { return (uint)(((AsUInt32) & BIN32_BITMASK_SIGNIFICAND) >>  0); }
+			get { return (((AsUInt32) & BIN32_BITMASK_SIGNIFICAND) >>  0); }
 			set { AsUInt32 = ((AsUInt32 & BIN32_BITMASK_SIGN_EXPONENT )) | (((value) <<  0) & BIN32_BITMASK_SIGNIFICAND); }
 		}
 	
@@ -116,7 +116,7 @@ namespace BriteLix
 	
 		public int Exponent 
 		{
-			get { return ((int)((((AsUInt32) & BIN32_BITMASK_EXPONENT) >> 23)) - (int)(BIN32_EXPONENT_BIAS)); }
+			get { return ((int)((((AsUInt32) & BIN32_BITMASK_EXPONENT) >> 23)) - BIN32_EXPONENT_BIAS); }
 			set { AsUInt32 = (AsUInt32 & ~BIN32_BITMASK_EXPONENT) | ((uint)(Mathf.Clamp(value, BIN32_MIN_EXPONENT, BIN32_MAX_EXPONENT) + BIN32_EXPONENT_BIAS) << 23); }
 		}
 	
@@ -311,7 +311,7 @@ namespace BriteLix
 	
 		public long Exponent 
 		{
-			get { return ((long)((((AsUInt64) & BIN64_BITMASK_EXPONENT) >> 52)) - (long)(BIN64_EXPONENT_BIAS)); }
+			get { return ((long)((((AsUInt64) & BIN64_BITMASK_EXPONENT) >> 52)) - BIN64_EXPONENT_BIAS); }
 			set { AsUInt64 = (AsUInt64 & ~BIN64_BITMASK_EXPONENT) | ((ulong)(Mathf.Clamp(value, (float)BIN64_MIN_EXPONENT, (float)BIN64_MAX_EXPONENT) + BIN64_EXPONENT_BIAS) << 52); }
 		}
 	
