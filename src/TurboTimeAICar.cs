@@ -44,8 +44,8 @@ public class TurboTimeAICar : TurboTimeBaseCar
 		float	iMyLenghtPosition = ComputedPosition * m_CurrentSpline.Length;
 		float	iDistance;
 
-		TurboTimeBaseCar		CarArray = TurboTimeRefManager.Instance.m_CarArray[0];
-		iDistance = CarArray.ComputedPosition * m_CurrentSpline.Length - iMyLenghtPosition;
+		TurboTimeBaseCar		MainPlayer = TurboTimeRefManager.Instance.m_CarArray[0];
+		iDistance = MainPlayer.ComputedPosition * m_CurrentSpline.Length - iMyLenghtPosition;
 
 		if( iDistance < -m_AICatchBackMin )
 		{
