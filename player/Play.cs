@@ -125,8 +125,8 @@ namespace Player
             for (int i = 0; i < screen.m_PerkPanels.Length; i++)
             {
                 string name = ((PlayerManager.Perks)(i + 1)).ToString();
-                ShopPanel panel = Build.Add<ShopPanel>(screen.m_Panels[0], name);
-                panel.m_BuyButton = Build.Button(screen.m_Panels[0], name, panel, "OnClickBuyPerk");
+                ShopPanel panel = Build.Add<ShopPanel>(screen.m_Panels[(int)SportsCenterScreen.Panel.Perks], name);
+                panel.m_BuyButton = Build.Button(screen.m_Panels[(int)SportsCenterScreen.Panel.Perks], name, panel, "OnClickBuyPerk");
                 panel.m_PerkTitle = Build.Text(panel.gameObject, "Title");
                 panel.m_PerkDescription = Build.Text(panel.gameObject, "Description");
                 panel.m_PerkIcon = Build.Add<PackedSprite>(panel.gameObject, "Icon");
@@ -136,8 +136,8 @@ namespace Player
             }
             for (int i = 0; i < s_Packs.Length; i++)
             {
-                ShopPanel pack = Build.Add<ShopPanel>(screen.m_Panels[1], s_Packs[i].ToString());
-                pack.m_BuyButton = Build.Button(screen.m_Panels[1], pack.name, pack, "OnClickBuyCoins");
+                ShopPanel pack = Build.Add<ShopPanel>(screen.m_Panels[(int)SportsCenterScreen.Panel.Premium], s_Packs[i].ToString());
+                pack.m_BuyButton = Build.Button(screen.m_Panels[(int)SportsCenterScreen.Panel.Premium], pack.name, pack, "OnClickBuyCoins");
                 pack.m_Sku = s_Packs[i];
                 pack.m_Coins = s_PackCoins[i];
                 pack.m_Price = Build.Text(pack.gameObject, "Price");
