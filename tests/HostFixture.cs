@@ -23,7 +23,7 @@ namespace Tests
             UnityEngine.Random.seed = 1;
         }
 
-        protected static void Frames(int count, float dt = 1f / 30f)
+        protected static void Frames(int count, float dt = Game.FrameTime)
         {
             for (int i = 0; i < count; i++) Host.Step(dt);
         }
