@@ -160,7 +160,6 @@ namespace Player
             return go;
         }
 
-        // A corner's button sends its corner number on press and release; its power bar is on it.
         static GameGUIButton Hud()
         {
             GameGUIButton hud = Build.Screen<GameGUIButton>("HUD");
@@ -181,6 +180,7 @@ namespace Player
             return hud;
         }
 
+        // A corner's button sends its corner number on press and release; its power bar is on it.
         static UIButton Corner(GameGUIButton hud, string name, HUDGenericGame.Corner corner)
         {
             UIButton button = Build.Add<UIButton>(hud.gameObject, name);
