@@ -115,7 +115,8 @@ namespace Player
         {
             ShoppingScreen screen = Build.Screen<ShoppingScreen>("ShoppingScreen");
             GameObject root = screen.gameObject;
-            screen.m_Panels = new[] { Build.Child(root, "Content/Perks"), Build.Child(root, "Content/Premium") };
+            GameObject perks = Build.Child(root, "Content/Perks"), premium = Build.Child(root, "Content/Premium");
+            screen.m_Panels = new[] { perks, premium };
             for (int i = 0; i < screen.m_Panels.Length; i++)
             {
                 UIButton tab = Build.Add<UIButton>(root, "Content/" + screen.m_Panels[i].name + "Tab");
@@ -125,8 +126,8 @@ namespace Player
             for (int i = 0; i < screen.m_PerkPanels.Length; i++)
             {
                 string name = ((PlayerManager.Perks)(i + 1)).ToString();
-                ShopPanel panel = Build.Add<ShopPanel>(screen.m_Panels[(int)SportsCenterScreen.Panel.Perks], name);
-                panel.m_BuyButton = Build.Button(screen.m_Panels[(int)SportsCenterScreen.Panel.Perks], name, panel, "OnClickBuyPerk");
+                ShopPanel panel = Build.Add<ShopPanel>(perks, name);
+                panel.m_BuyButton = Build.Button(perks, name, panel, "OnClickBuyPerk");
                 panel.m_PerkTitle = Build.Text(panel.gameObject, "Title");
                 panel.m_PerkDescription = Build.Text(panel.gameObject, "Description");
                 panel.m_PerkIcon = Build.Add<PackedSprite>(panel.gameObject, "Icon");
@@ -136,8 +137,8 @@ namespace Player
             }
             for (int i = 0; i < s_Packs.Length; i++)
             {
-                ShopPanel pack = Build.Add<ShopPanel>(screen.m_Panels[(int)SportsCenterScreen.Panel.Premium], s_Packs[i].ToString());
-                pack.m_BuyButton = Build.Button(screen.m_Panels[(int)SportsCenterScreen.Panel.Premium], pack.name, pack, "OnClickBuyCoins");
+                ShopPanel pack = Build.Add<ShopPanel>(premium, s_Packs[i].ToString());
+                pack.m_BuyButton = Build.Button(premium, pack.name, pack, "OnClickBuyCoins");
                 pack.m_Sku = s_Packs[i];
                 pack.m_Coins = s_PackCoins[i];
                 pack.m_Price = Build.Text(pack.gameObject, "Price");

@@ -226,8 +226,7 @@ public class TurboTimeBaseCar : MonoBehaviour
 		Advance( dt );
 		FollowTrack();
 
-		if( m_InAir && transform.position.y <= 0f && m_Rigidbody.velocity.y <= 0f )
-			Land();
+		LandIfDown();
 	}
 
 	// Towards the top speed (with the AI's variations and the boost) while the throttle is on, else slowing down.
@@ -287,8 +286,7 @@ public class TurboTimeBaseCar : MonoBehaviour
 		m_CurrentSpeed = Mathf.MoveTowards( m_CurrentSpeed, 0f, m_Deceleration * dt );
 		m_SplineDistance += m_CurrentSpeed * dt;
 		FollowTrack();
-		if( m_InAir && transform.position.y <= 0f && m_Rigidbody.velocity.y <= 0f )
-			Land();
+		LandIfDown();
 	}
 
 	void FollowTrack()
@@ -320,6 +318,13 @@ public class TurboTimeBaseCar : MonoBehaviour
 		}
 		else
 			m_TrickReleased = true;
+	}
+
+	// A car in the air lands once it comes down to the water.
+	void LandIfDown()
+	{
+		if( m_InAir && transform.position.y <= 0f && m_Rigidbody.velocity.y <= 0f )
+			Land();
 	}
 
 	// A trick let go before the landing gives a boost for its length; held through the landing, it fails: the car
